@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Static piece with only the shared gimmick setup.
+/// </summary>
+public class BlockStaticAroundController : GimmickControllerBase
+{
+    protected override void Awake()
+    {
+        base.Awake();
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+    }
+}

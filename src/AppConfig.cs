@@ -41,6 +41,7 @@ public class AppConfig : SingletonMonoBehaviour<AppConfig>
     public const string HighScoreLeaderBoardID = "YOUR_LEADERBOARD_ID";
 
     public const string StageScoreKeyPrefix = "StageScore";
+    public const string TotalHighScoreKey = "TotalHighScore";
     const string OpendStageGiftBoxPrefix = "OpendStageGiftBox";
     const string StagePerfectPrefix = "StagePerfect";
 

@@ -82,10 +82,8 @@ public class DebugParamPageGimmick : DebugParamPageBase
         // Unlike LoadPrefabAndPhysicMaterial, the prefab must exist here or GetComponent throws.
         rb = prefab.GetComponent<Rigidbody>();
         pm = Resources.Load(pmPath) as PhysicMaterial;
-        // Called before uniquePrefixKey is set, so this first load reads keys without the gimmick
-        // prefix.
-        LoadParamsFromSaveData();
         uniquePrefixKey = gimmickType.ToString();
+        LoadParamsFromSaveData();
         CreateRBandPMContent(uniquePrefixKey);
         if (gimmickType == Gimmicks.Bumper)
         {

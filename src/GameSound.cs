@@ -150,7 +150,7 @@ public class GameSound : SingletonMonoBehaviour<GameSound> {
 
     public static bool SeGet()
     {
-        return SingletonMonoBehaviour<GameSound>.instance.PlaySe(SeNames.get, 6);
+        return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.get, 6);
     }
 
     public static bool SeHitFigure()

@@ -56,7 +56,7 @@ public class MainCameraController : StatableMonoBehaviour {
 		addY = 0.0f; addZ = 0.0f;
 		transform.position = startPos;
 		transform.rotation = startRotation;
-		State = States.Waiting;
+		State = (int)States.Waiting;
 	}
 
 	public void StartFollowingBall() {
@@ -111,7 +111,7 @@ public class MainCameraController : StatableMonoBehaviour {
 		// Taken after Reset, so this is the camera height at startPos; StartSetAddRate measures
 		// the target's rise from it.
 		startTargetY = transform.position.y;
-		State = States.Waiting;
+		State = (int)States.Waiting;
 	}
 	
 	/// <summary>
@@ -135,7 +135,7 @@ public class MainCameraController : StatableMonoBehaviour {
 	/// ボールやられ浮遊
 	/// </summary>
 	private void StartFollowing() {
-		State = States.Following;
+		State = (int)States.Following;
 	}
 	private void UpdateFollowing() {
 		switch( Phase ) {

@@ -1,0 +1,46 @@
+// The debug parameter canvas of the Game scene (hidden at start, as DebugParamManager does) and its Debug/* resources.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using static Build;
+
+public static class DebugCanvas
+{
+    public static void Register()
+    {
+        Host.RegisterResource("Debug/DebugTextOnly", Prefab(() => Text("DebugTextOnly", null, 0, 0).gameObject));
+        Host.RegisterResource("Debug/DebugParamContent", Prefab(() =>
+        {
+            GameObject go = Ui("DebugParamContent", null);
+            Add<DebugParamContent>(go);
+            Text("Text", go.transform, 0, 0);
+            Add<RepeatButton>(Button("Minus Button", go.transform, null).gameObject).transform.localPosition = new Vector3(200, 0, 0);
+            Add<RepeatButton>(Button("Plus Button", go.transform, null).gameObject).transform.localPosition = new Vector3(260, 0, 0);
+            return go;
+        }));
+    }
+
+    public static void Build()
+    {
+        GameObject canvas = Ui("DebugCanvas", null);
+        canvas.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+        Add<DebugCanvasController>(canvas);
+        GameObject panel = Ui("DebugParam Panel", canvas.transform);
+        DebugParamManager m = Add<DebugParamManager>(panel);
+        Transform pages = Ui("Pages", panel.transform).transform;
+        pages.localPosition = new Vector3(0, 500, 0);
+        Page<DebugParamPageCommon>("DebugParamPageCommon", pages);
+        foreach (Consts.BallTypes t in Enum.GetValues(typeof(Consts.BallTypes)))
+            Set(Page<DebugParamPageBall>("DebugParamPageBall" + t, pages), "ballType", t);
+        Page<DebugParamPagePin>("DebugParamPagePin", pages);
+        Page<DebugParamPageGround>("DebugParamPageGround", pages);
+        foreach (DebugParamPageGimmick.Gimmicks g in Enum.GetValues(typeof(DebugParamPageGimmick.Gimmicks)))
+            Page<DebugParamPageGimmick>("DebugParamPage" + g, pages).gimmickType = g;
+        Button("Left Button", panel.transform, m.OnLeftButtonClicked).transform.localPosition = new Vector3(-250, -500, 0);
+        Button("Right Button", panel.transform, m.OnRightButtonClicked).transform.localPosition = new Vector3(250, -500, 0);
+        Button("Log Button", panel.transform, m.OnXcodeLogButtonClicked).transform.localPosition = new Vector3(0, -500, 0);
+        Button("DebugParam Button", canvas.transform, m.OnDebugParamButtonClicked).transform.localPosition = new Vector3(280, 520, 0);
+    }
+
+    static T Page<T>(string name, Transform pages) where T : Component { return Add<T>(Ui(name, pages)); }
+}

@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine's Component and Behaviour.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject go;
+
+        public GameObject gameObject => go;
+        public Transform transform => go?.transform;
+        public override string name { get => go?.name; set { if (go is not null) go.name = value; } }
+        public string tag => go?.tag;
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(Type type) => go.GetComponent(type);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool en = true;
+        public bool enabled { get => en; set => en = value; }
+    }
+}

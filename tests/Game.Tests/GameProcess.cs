@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the built example as a player starts the app, feeds it a command script, and reads what it prints
+// and the PlayerPrefs file it wrote. One fresh process per run, since the game keeps much in static fields.
+public class GameProcess
+{
+    public readonly string PrefsPath = Path.Combine(Path.GetTempPath(), "bowling-" + Guid.NewGuid().ToString("N") + ".prefs");
+    public string Output = "";
+
+    public string Run(string script, string lang = "en_US.UTF-8", string refuse = null)
+    {
+        string dir = AppContext.BaseDirectory;
+        var info = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+            WorkingDirectory = Path.GetTempPath(),
+        };
+        info.ArgumentList.Add("exec");
+        info.ArgumentList.Add("--runtimeconfig");
+        info.ArgumentList.Add(Path.Combine(dir, "Game.Tests.runtimeconfig.json"));
+        info.ArgumentList.Add(Path.Combine(dir, "Example.dll"));
+        info.Environment["UNITY_PLAYERPREFS"] = PrefsPath;
+        info.Environment["LANG"] = lang;
+        if (refuse != null) info.Environment["RMC_SERVER_REFUSE"] = refuse;
+        using (Process p = Process.Start(info))
+        {
+            var output = p.StandardOutput.ReadToEndAsync();
+            p.StandardInput.Write(script.Replace(";", "\n"));
+            p.StandardInput.Close();
+            Assert.True(p.WaitForExit(300000), "the game did not end");
+            Output = output.Result;
+        }
+        Assert.DoesNotContain("ERROR", Output);
+        return Output;
+    }
+
+    public Dictionary<string, string> Prefs()
+    {
+        var prefs = new Dictionary<string, string>();
+        if (File.Exists(PrefsPath))
+            foreach (string line in File.ReadAllLines(PrefsPath))
+            {
+                string[] p = line.Split('\t');
+                if (p.Length == 3) prefs[p[0]] = p[2];
+            }
+        return prefs;
+    }
+
+    public string Pref(string key)
+    {
+        string value;
+        return Prefs().TryGetValue(key, out value) ? value : null;
+    }
+}

@@ -22,8 +22,8 @@ static class Program
     {
         Menus.Register();
         DebugCanvas.Register();
-        //GameScene.Register(); // TODO E2
-        //Stages.Register(); // TODO E2
+        GameScene.Register();
+        Stages.Register();
         Host.Boot("Title", typeof(AppManager).Assembly);
         TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
         string line;

@@ -243,7 +243,7 @@ public static class Stages
         }
         if (k == 3)
         {
-            Put(bumper, root, -1.5f, 0, 4f);
+            Put(bumper, root, -0.7f, 0, 4f);
             Put(blockStatic, root, 1.5f, 0, 4f);
             Put(blockStatic, root, 0, 0, 13f);
         }

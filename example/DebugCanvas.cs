@@ -42,5 +42,12 @@ public static class DebugCanvas
         Button("DebugParam Button", canvas.transform, m.OnDebugParamButtonClicked).transform.localPosition = new Vector3(280, 520, 0);
     }
 
-    static T Page<T>(string name, Transform pages) where T : Component { return Add<T>(Ui(name, pages)); }
+    // Each page has a background, so only the front page (the last sibling) is seen.
+    static T Page<T>(string name, Transform pages) where T : Component
+    {
+        GameObject page = Ui(name, pages);
+        Add<Image>(page);
+        ((RectTransform)page.transform).sizeDelta = new Vector2(640, 1400);
+        return Add<T>(page);
+    }
 }

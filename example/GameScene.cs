@@ -24,6 +24,8 @@ public static class GameScene
         GameObject go = Ui(name, parent);
         go.transform.localPosition = new Vector3(x, y, 0);
         for (int i = 0; i < n; i++) Img("Digit Image", go.transform, i * 40, 0);
+        // The ones digit shows 0 from the scene, as NumberCounter never sets it for 0.
+        go.transform.GetChild(n - 1).GetComponent<Image>().sprite = System.Array.Find(Resources.LoadAll<Sprite>("GameSprites"), s => s.name == "pin_num_0");
         Add<NumberCounter>(go);
     }
 

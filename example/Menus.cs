@@ -119,18 +119,21 @@ static class Menus
         {
             GameObject go = Button("Stage Button", null, null).gameObject;
             ((RectTransform)go.transform).sizeDelta = new Vector2(96, 128);
+            go.GetComponent<Image>().sprite = new Sprite("select_lock");
             GameObject group = Ui("ImageGroup Panel", go.transform);
-            Image("StageCleared Image", group.transform);
-            Image("GiftBox Image", group.transform);
+            Image("StageCleared Image", group.transform).GetComponent<Image>().sprite = new Sprite("select_icon_clear");
+            Image("GiftBox Image", group.transform).GetComponent<Image>().sprite = new Sprite("select_icon_giftbox");
             return go;
         });
 
         Transform area = Canvas("StageSelectCanvas");
         GameObject controller = Go("StageSelectController");
         StageSelectController sc = Add<StageSelectController>(controller);
-        GameObject back = Image("BackGround Image", area);
-        Add<ScrollRect>(back);
-        GameObject panel = At(Ui("PagePanel", back.transform), -Screen.width / 2, -Screen.height / 2);
+        GameObject back = At(Image("BackGround Image", area), -Screen.width / 2, -Screen.height / 2);
+        GameObject panel = Ui("PagePanel", back.transform);
+        ScrollRect scroll = Add<ScrollRect>(back);
+        scroll.content = (RectTransform)panel.transform;
+        scroll.vertical = false;
         PagePanel pp = Add<PagePanel>(panel);
         pp.prefabStageButton = stageButton;
         pp.stageSelectController = controller;
@@ -196,9 +199,11 @@ static class Menus
         });
         Transform area = Canvas("CollectionCanvas");
         CollectionController cc = Add<CollectionController>(Go("CollectionController"));
-        GameObject back = Image("BackGround Image", area);
-        Add<ScrollRect>(back);
-        GameObject panel = At(Ui("PagePanel", back.transform), -Screen.width / 2, -Screen.height / 2);
+        GameObject back = At(Image("BackGround Image", area), -Screen.width / 2, -Screen.height / 2);
+        GameObject panel = Ui("PagePanel", back.transform);
+        ScrollRect scroll = Add<ScrollRect>(back);
+        scroll.content = (RectTransform)panel.transform;
+        scroll.vertical = false;
         CollectionPagePanel cp = Add<CollectionPagePanel>(panel);
         cp.collectedItemPrefab = item;
         cp.collectionController = cc.gameObject;

@@ -6,8 +6,11 @@
 //   tap X Y                touch at (X, Y) pixels, y up: Began one frame, Ended the next
 //   drag X0 Y0 X1 Y1 SECONDS   Began, Moved each frame over SECONDS, Ended
 //   tilt X Y Z             sets Input.acceleration
-//   show                   prints the loaded scenes and each active Text as `name (x, y): text`
-//                          (Texts at x >= 2000 are skipped: the game hides its debug panels by moving them there)
+//   show                   prints the loaded scenes, each active Text as `name (x, y): text`, each active Image
+//                          that has a sprite as `name (x, y): [sprite]` and each active NumberCounter's digits
+//                          (Texts at x >= 2000 are skipped: the game hides its debug panels by moving them there;
+//                          so are Texts drawn over by a later sibling's Image of a set size, as a front debug page)
+//   activate NAME          sets the inactive objects NAME active, as a developer ticks them in the editor (debug log panel)
 //   quit                   OnApplicationQuit, PlayerPrefs saved; also done at the end of input
 using System;
 using System.Globalization;
@@ -62,6 +65,7 @@ static class Program
             case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4]), F(w[5])); break;
             case "tilt": Host.SetAcceleration(new Vector3(F(w[1]), F(w[2]), F(w[3]))); break;
             case "show": Show(); break;
+            case "activate": foreach (GameObject g in Host.LiveObjects.Where(g => g.name == line.Substring(8).Trim()).ToList()) g.SetActive(true); break;
             default: Console.WriteLine("error: unknown command: " + line); break;
         }
     }
@@ -98,6 +102,18 @@ static class Program
         Host.ClearTouch();
     }
 
+    static bool Covered(Transform t, Vector3 p)
+    {
+        for (; t.parent != null; t = t.parent)
+            for (int i = t.parent.childCount - 1; t.parent.GetChild(i) != t; i--)
+            {
+                RectTransform r = t.parent.GetChild(i) as RectTransform;
+                if (r != null && r.gameObject.activeInHierarchy && r.GetComponent<Image>() != null
+                    && Math.Abs(p.x - r.position.x) * 2 < r.sizeDelta.x && Math.Abs(p.y - r.position.y) * 2 < r.sizeDelta.y) return true;
+            }
+        return false;
+    }
+
     static void Show()
     {
         Console.WriteLine("scenes: " + string.Join(", ", Host.LoadedScenes));
@@ -106,8 +122,17 @@ static class Program
             Text t = g.activeInHierarchy ? g.GetComponent<Text>() : null;
             if (t == null || !t.enabled) continue;
             Vector3 p = g.transform.position;
-            if (p.x >= 2000) continue;
+            if (p.x >= 2000 || Covered(g.transform, p)) continue;
             Console.WriteLine(g.name + " (" + Math.Round(p.x) + ", " + Math.Round(p.y) + "): " + t.text.Replace("\n", "\\n"));
         }
+        foreach (GameObject g in Host.LiveObjects.Where(x => x.activeInHierarchy).ToList())
+        {
+            Image i = g.GetComponent<Image>();
+            Vector3 p = g.transform.position;
+            if (i != null && i.enabled && i.sprite != null && p.x < 2000)
+                Console.WriteLine(g.name + " (" + Math.Round(p.x) + ", " + Math.Round(p.y) + "): [" + i.sprite.name + "]");
+        }
+        foreach (NumberCounter c in Host.LiveObjects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<NumberCounter>()).Where(c => c != null).ToList())
+            Console.WriteLine(c.name + ": " + string.Concat(c.transform.Cast<Transform>().Select(d => d.GetComponent<Image>()).Where(i => i.color.a > 0).Select(i => i.sprite == null ? "-" : i.sprite.name.Substring(8))));
     }
 }

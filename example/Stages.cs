@@ -179,12 +179,13 @@ public static class Stages
         Add<SphereCollider>(chain).isTrigger = true;
     }
 
-    // n = 1..40 for "Stage"+n, 0 for Round1Stage1 (6 balls: the first ball set up is replaced before the first throw).
+    // n = 1..40 for "Stage"+n, 0 for Round1Stage1 (6 balls: the first ball set up is replaced before the first throw;
+    // no gimmick and 3 columns of pins, so five throws can bring all down).
     // Gimmicks by n % 8: 1 none, 2 bombs with a chain, 3 bumper + static blocks, 4 dynamic blocks + static-around block
     // + polyhedron ball, 5 path mover, 6 tilt gravity, 7 explosive ball, 0 rotating mover with a group and a hard block.
     static void Stage(int n)
     {
-        int k = n % 8;
+        int k = n == 0 ? 1 : n % 8;
         GameObject rootGo = Go("StageRoot");
         Transform root = rootGo.transform;
         StageManager sm = Add<StageManager>(rootGo);
@@ -212,11 +213,11 @@ public static class Stages
         Set(Add<BallManager>(balls), "ballTypes", rack);
         Go("DynamicObjects", root);
 
-        // 9 columns x 6 rows of pins, 0.5 apart across and 0.6 down the lane; three of them red.
+        // 9 columns (Round1Stage1: the middle 3) x 6 rows of pins, 0.5 apart across and 0.6 down the lane; three of them red.
         Transform pins = Go("Pins", root).transform;
         List<Vector3> reds = new List<Vector3>();
         for (int r = 0; r < 6; r++)
-            for (int c = 0; c < 9; c++)
+            for (int c = n == 0 ? 3 : 0; c < (n == 0 ? 6 : 9); c++)
             {
                 bool red = (r == 1 && c == 4) || (r == 3 && c == (n * 2) % 9) || (r == 5 && c == (n * 5 + 2) % 9);
                 GameObject p = Put(red ? redPin : pin, pins, -2f + 0.5f * c, 0, 8f + 0.6f * r);

@@ -52,6 +52,7 @@ namespace UnityEngine
         }
 
         struct Contact { public Entry a, b; public bool trigger; public Vector3 rv; }
+        static float subH;
 
         static HashSet<Pair> prev = new HashSet<Pair>(), cur = new HashSet<Pair>();
         static HashSet<Collider> lastLive = new HashSet<Collider>(ReferenceEqualityComparer.Instance);
@@ -143,7 +144,7 @@ namespace UnityEngine
             }
 
             events.Clear();
-            float h = dt / n;
+            float h = subH = dt / n;
             for (int s = 0; s < n; s++)
             {
                 foreach (Body b in bodyList) if (b.Moving) b.Move(b.rb.v * h);
@@ -247,9 +248,16 @@ namespace UnityEngine
 
             Vector3 ca = (a.min + a.max) * 0.5f, cb = (b.min + b.max) * 0.5f, n;
             float pen;
-            if (ox <= oy && ox <= oz) { pen = ox; n = new Vector3(ca.x >= cb.x ? 1f : -1f, 0f, 0f); }
-            else if (oy <= oz) { pen = oy; n = new Vector3(0f, ca.y >= cb.y ? 1f : -1f, 0f); }
-            else { pen = oz; n = new Vector3(0f, 0f, ca.z >= cb.z ? 1f : -1f); }
+            // The normal is the face crossed this substep (the axis entered last while closing in), so a fast ball
+            // grazing a pin hits its face rather than sliding past its side; else the axis of least overlap.
+            Vector3 o = new Vector3(ox, oy, oz), rv = a.Vel - b.Vel;
+            int axis = ox <= oy && ox <= oz ? 0 : oy <= oz ? 1 : 2;
+            float late = float.MaxValue;
+            for (int i = 0; i < 3; i++)
+                if (rv[i] * (cb[i] - ca[i]) > 0f && o[i] <= Math.Abs(rv[i]) * subH + Margin && o[i] / Math.Abs(rv[i]) < late) { late = o[i] / Math.Abs(rv[i]); axis = i; }
+            pen = o[axis];
+            n = Vector3.zero;
+            n[axis] = ca[axis] >= cb[axis] ? 1f : -1f;
             if (A != null) A.Move(n * (pen * ia / sum));
             if (B != null) B.Move(n * (-pen * ib / sum));
 

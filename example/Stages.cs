@@ -133,6 +133,7 @@ public static class Stages
             rb.drag = 0.2f;
             rb.useGravity = false;
             Add<BallController>(go).ballType = type;
+            go.GetComponent<BallController>().remainBallSprite = new Sprite("remain_" + name);
             if (type == Consts.BallTypes.Explosive)
             {
                 BallExplosive e = Add<BallExplosive>(go);

@@ -6,17 +6,6 @@ public class DebugSoundTests
 {
     const string ToStage1 = "wait 2;click Start Button;wait 2;click Stage Button(Clone)#1;";
 
-    static void Ordered(string o, params string[] parts)
-    {
-        int at = 0;
-        foreach (string p in parts)
-        {
-            int i = o.IndexOf(p, at, StringComparison.Ordinal);
-            Assert.True(i >= 0, "missing in order: " + p);
-            at = i + p.Length;
-        }
-    }
-
     [Fact]
     public void DebugPagesSaveOnCloseAndComeBackAfterARestart()
     {
@@ -27,7 +16,7 @@ public class DebugSoundTests
         Assert.Equal("2", game.Pref("BumperPM.BounceCombine"));
         Assert.Equal("1", game.Pref("CutIntroduction"));
         string o = game.Run(ToStage1 + "wait 3;click DebugParam Button;show;click Left Button;show;click Log Button");
-        Ordered(o, "Play bgm_intro", "Play bgm_main", "> click DebugParam Button", "CutIntroduction: true", "> click Left Button",
+        GameProcess.Ordered(o, "Play bgm_intro", "Play bgm_main", "> click DebugParam Button", "CutIntroduction: true", "> click Left Button",
             "Bumper バンパー", "BounceCombine: Minimum", "===== Log Start =====", "---CommonParams---", "---Bumper---",
             "PM.BounceCombine : Minimum", "===== Log End =====");
     }
@@ -39,7 +28,7 @@ public class DebugSoundTests
             + "click DebugLog Button;show;click Start Button;wait 2;click Title Button;wait 2;show");
         const string log = "---- RMCAppInit ----\\nserverURL = http://rmc.example/proto\\nappID = YOUR_RMC_APP_ID\\nappVersionCode = 1\\n"
             + "urlSchemeRMC = com.meldalor.bowling://jalnerel_rmc\\nretInit = 0\\nEndRMCAppInit begin\\nShowRound1StartBanner\\n";
-        Ordered(o, "---- RMCAppInit ----\n", "error: no active button DebugLog Button", "> show", "> click DebugLog Button",
+        GameProcess.Ordered(o, "---- RMCAppInit ----\n", "error: no active button DebugLog Button", "> show", "> click DebugLog Button",
             "Text (320, 568): \\n" + log + "\n", "> click Title Button", "Text (320, 568): " + log + "\n");
         Assert.DoesNotContain("Text (320, 568)", o.Substring(0, o.IndexOf("> click DebugLog Button\n> show", StringComparison.Ordinal)));
     }
@@ -49,7 +38,7 @@ public class DebugSoundTests
     {
         string o = new GameProcess().Run(ToStage1 + "wait 2;tap 320 500;wait 2;tap 320 500;wait 6;drag 320 333 320 633 0.1;wait 5;"
             + "click GiveUpButton;wait 3");
-        Ordered(o, "> click Start Button", "PlayOneShot se_ok on Sound#1", "Play bgm_stageselect on Sound#0",
+        GameProcess.Ordered(o, "> click Start Button", "PlayOneShot se_ok on Sound#1", "Play bgm_stageselect on Sound#0",
             "> click Stage Button(Clone)#1", "Stop bgm_stageselect on Sound#0", "PlayOneShot se_ok on Sound#1",
             "Play bgm_intro on Sound#0", "Play se_cheer on Sound#6", "> wait 6", "Stop bgm_intro on Sound#0", "Play bgm_main on Sound#0",
             "> drag", "Play se_ball on Sound#3", "Play se_hit_pin on Sound#15", "Play se_hit_pin on Sound#14",

@@ -42,6 +42,18 @@ public class GameProcess
         return Output;
     }
 
+    // Asserts that the parts stand in the output in this order.
+    public static void Ordered(string o, params string[] parts)
+    {
+        int at = 0;
+        foreach (string p in parts)
+        {
+            int i = o.IndexOf(p, at, StringComparison.Ordinal);
+            Assert.True(i >= 0, "missing in order: " + p);
+            at = i + p.Length;
+        }
+    }
+
     public Dictionary<string, string> Prefs()
     {
         var prefs = new Dictionary<string, string>();

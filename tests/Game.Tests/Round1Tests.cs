@@ -15,17 +15,6 @@ public class Round1Tests
         + "drag 320 333 320 633 0.1;wait 5;tap 320 900;wait 1;tap 320 900;wait 3;drag 320 380 155 680 0.1;wait 5;tap 320 900;wait 1;tap 320 900;wait 3;"
         + "drag 320 333 494 633 0.1;wait 5;tap 320 900;wait 1;tap 320 900;wait 6;show;";
 
-    static void Ordered(string o, params string[] parts)
-    {
-        int at = 0;
-        foreach (string p in parts)
-        {
-            int i = o.IndexOf(p, at, StringComparison.Ordinal);
-            Assert.True(i >= 0, "missing in order: " + p);
-            at = i + p.Length;
-        }
-    }
-
     [Fact]
     public void Round1FiveThrowsReportTheScoreAndSaveTheHighScore()
     {
@@ -34,7 +23,7 @@ public class Round1Tests
         string best = game.Pref("Round1ChallengeHighScore");
         Assert.True(int.Parse(best) > 1170, "the score kept over the reload: " + best);
         Assert.Equal("1", game.Pref("Round1HowToScene.Shown"));
-        Ordered(o, "scenes: Game, Round1Stage1", "NumberCounter Panel Score: 0", "se_perfect", "scenes: Game, Round1Stage1",
+        GameProcess.Ordered(o, "scenes: Game, Round1Stage1", "NumberCounter Panel Score: 0", "se_perfect", "scenes: Game, Round1Stage1",
             "[RMC] app_score YOUR_RMC_APP_ID " + best + " -> 0", "scenes: Round1Result", "NEW!", "ScoreValue Text (320, 768): " + best,
             "Score reported", "OpenURL: lansadexbrowser://", "showRectangle(True)", "showIntersAd", "scenes: Title");
     }
@@ -43,7 +32,7 @@ public class Round1Tests
     public void RefusedReportOpensTheErrorWindowAndRetryReportsAgain()
     {
         string o = new GameProcess().Run(Round1 + "wait 12;show;click Retry Button;wait 14;show;click Giveup Button;click Touch Panel;wait 2;show", refuse: "1");
-        Ordered(o, "scenes: Round1Result", "> wait 12", "Score report failed", "> click Retry Button", "[RMC] app_score YOUR_RMC_APP_ID",
+        GameProcess.Ordered(o, "scenes: Round1Result", "> wait 12", "Score report failed", "> click Retry Button", "[RMC] app_score YOUR_RMC_APP_ID",
             "-> -3", "Score report failed", "> click Giveup Button", "showRectangle(True)", "scenes: Title");
         Assert.DoesNotContain("Score reported", o);
         Assert.DoesNotContain("Score report failed", o.Substring(0, o.IndexOf("> wait 12")));
@@ -56,7 +45,7 @@ public class Round1Tests
         game.Run(Stage1);
         string total = game.Pref("TotalHighScore");
         string o = game.Run("wait 2;click Ranking Button;quit");
-        Ordered(o, "[Social] Authenticate", "[Social] ReportScore " + total + " YOUR_LEADERBOARD_ID", "> click Ranking Button",
+        GameProcess.Ordered(o, "[Social] Authenticate", "[Social] ReportScore " + total + " YOUR_LEADERBOARD_ID", "> click Ranking Button",
             "[Social] Leaderboard YOUR_LEADERBOARD_ID: " + total, "> quit", "[PlayGames] SignOut");
     }
 
@@ -74,7 +63,7 @@ public class Round1Tests
     public void AdsAreCalledWhenTheScenesChange()
     {
         string o = new GameProcess().Run("wait 2;click R1Start Button;wait 2;tap 320 500;wait 2;click GiveUpButton;wait 2");
-        Ordered(o, "AdvertiseModule_.getInstance_(", "showRectangle(False)", "showHouseBanner(True)", "> click R1Start Button",
+        GameProcess.Ordered(o, "AdvertiseModule_.getInstance_(", "showRectangle(False)", "showHouseBanner(True)", "> click R1Start Button",
             "[Adfurikun] showBannerAd", "showHouseBanner(False)", "rotateRectangle()", "> click GiveUpButton", "[Adfurikun] showIntersAd",
             "[Adfurikun] hideBannerAd", "showHouseBanner(True)");
     }

@@ -180,8 +180,8 @@ public static class Stages
         Add<SphereCollider>(chain).isTrigger = true;
     }
 
-    // n = 1..40 for "Stage"+n, 0 for Round1Stage1 (6 balls: the first ball set up is replaced before the first throw;
-    // no gimmick and 3 columns of pins, so five throws can bring all down).
+    // n = 1..40 for "Stage"+n, 0 for Round1Stage1 (five balls, no gimmick and 3 columns of pins, so five throws can
+    // bring all down).
     // Gimmicks by n % 8: 1 none, 2 bombs with a chain, 3 bumper + static blocks, 4 dynamic blocks + static-around block
     // + polyhedron ball, 5 path mover, 6 tilt gravity, 7 explosive ball, 0 rotating mover with a group and a hard block.
     static void Stage(int n)
@@ -208,9 +208,9 @@ public static class Stages
         GameObject balls = Go("Balls", root);
         balls.SetActive(false);
         Consts.BallTypes M = Consts.BallTypes.Middle;
-        Consts.BallTypes[] rack = n == 0 ? new[] { M, M, M, M, M, M } : new[] { M, M, Consts.BallTypes.Large, Consts.BallTypes.Heavy, M };
-        if (k == 4) rack[3] = Consts.BallTypes.Polyhedron;
-        if (k == 7) rack[2] = Consts.BallTypes.Explosive;
+        Consts.BallTypes[] rack = n == 0 ? new[] { M, M, M, M, M } : new[] { M, Consts.BallTypes.Large, Consts.BallTypes.Heavy, M, M };
+        if (k == 4) rack[2] = Consts.BallTypes.Polyhedron;
+        if (k == 7) rack[1] = Consts.BallTypes.Explosive;
         Set(Add<BallManager>(balls), "ballTypes", rack);
         Go("DynamicObjects", root);
 

@@ -583,7 +583,7 @@ public class GameController : StatableMonoBehaviour
 				}
 				
 				uiManager.ActiveNameTextsPanel(true);
-				State = (int)States.PreGame;
+				State = (int)States.Game;
 			}
 			break;
 		}

@@ -100,7 +100,7 @@ public class PlayTests
     public void ScoreIsTenAPinAThousandARedPinThreeThousandForTheGiftBoxAThousandForAClearAndThreeThousandABall()
     {
         string[] plays = Plays(new GameProcess(), Enter(1, true) + Throws(Straight, "drag 320 380 155 680 0.1", "drag 320 333 494 633 0.1")
-            + "click Touch Panel;wait 2;" + Enter(2) + Throws(Straight, Off, Off, Off));
+            + "click Touch Panel;wait 2;" + Enter(2) + Throws(Straight, Off, Off, Off, Off));
         var kinds = plays.Select(p =>
         {
             int balls = Count(p.Split("> show")[1], "Remain Ball Image"), pins = Value(p, "DownPins Text"), reds = Count(p, "se_hit_redpin");
@@ -115,7 +115,7 @@ public class PlayTests
     public void ClearIsEveryRedPinDownOnlyAClearSavesItsScoreAndPerfectNeedsEveryPin()
     {
         var game = new GameProcess();
-        string[] plays = Plays(game, Enter(1, true) + Throws(Straight, Off, Off, Off) + "click Touch Panel;wait 2;" + Enter(2) + Throws(Straight, "drag 320 333 245 633 0.1"));
+        string[] plays = Plays(game, Enter(1, true) + Throws(Straight, Off, Off, Off, Off) + "click Touch Panel;wait 2;" + Enter(2) + Throws(Straight, "drag 320 333 245 633 0.1"));
         int best = 0;
         for (int i = 0; i < 2; i++)
         {
@@ -124,6 +124,8 @@ public class PlayTests
             bool clear = Count(p, "se_hit_redpin") == Count(p.Split("> show")[2], "RedPin");
             Assert.Equal(clear, p.Contains("se_clear"));
             Assert.Equal(i == 1, clear);
+            // A fail comes only once every ball of the rack has been thrown.
+            if (!clear) Assert.Equal(Count(p.Split("> show")[1], "Remain Ball Image"), Count(p, "se_ball"));
             Assert.Equal(clear ? score : 0, int.Parse(game.Pref("StageScore" + (i + 1))));
             Assert.Equal(clear, result.Contains("NEW!"));
             best += clear ? score : 0;

@@ -249,6 +249,7 @@ public class BallController : StatableMonoBehaviour {
                         //ボールと衝突している
                         isDragging = true;
                         dragJudgePhase = 1;
+                        dragMove.DragStart();
                     } else {
                         UpdateBallWarp();
                     }

@@ -130,10 +130,7 @@ static class Menus
         GameObject controller = Go("StageSelectController");
         StageSelectController sc = Add<StageSelectController>(controller);
         GameObject back = At(Image("BackGround Image", area), -Screen.width / 2, -Screen.height / 2);
-        GameObject panel = Ui("PagePanel", back.transform);
-        ScrollRect scroll = Add<ScrollRect>(back);
-        scroll.content = (RectTransform)panel.transform;
-        scroll.vertical = false;
+        GameObject panel = DraggedPanel(back);
         PagePanel pp = Add<PagePanel>(panel);
         pp.prefabStageButton = stageButton;
         pp.stageSelectController = controller;
@@ -150,6 +147,16 @@ static class Menus
         sc.pagePanel = panel;
         sc.popupWindowPanel = popup;
         sc.popupWindowImage = popupImage;
+    }
+
+    // The page panel that the background's ScrollRect drags sideways.
+    static GameObject DraggedPanel(GameObject back)
+    {
+        GameObject panel = Ui("PagePanel", back.transform);
+        ScrollRect scroll = Add<ScrollRect>(back);
+        scroll.content = (RectTransform)panel.transform;
+        scroll.vertical = false;
+        return panel;
     }
 
     static void HowTo()
@@ -200,10 +207,7 @@ static class Menus
         Transform area = Canvas("CollectionCanvas");
         CollectionController cc = Add<CollectionController>(Go("CollectionController"));
         GameObject back = At(Image("BackGround Image", area), -Screen.width / 2, -Screen.height / 2);
-        GameObject panel = Ui("PagePanel", back.transform);
-        ScrollRect scroll = Add<ScrollRect>(back);
-        scroll.content = (RectTransform)panel.transform;
-        scroll.vertical = false;
+        GameObject panel = DraggedPanel(back);
         CollectionPagePanel cp = Add<CollectionPagePanel>(panel);
         cp.collectedItemPrefab = item;
         cp.collectionController = cc.gameObject;

@@ -74,7 +74,7 @@ public class PlayTests
         string score = Value(o, "ScoreValue Text").ToString();
         GameProcess.Ordered(o, "se_perfect", "se_clear", "[Social] ReportScore " + score + " YOUR_LEADERBOARD_ID", "scenes: Result\nNewRecord Text (470, 818): NEW!\n"
             + "ScoreValue Text (320, 768): " + score + "\nPerfect Text (320, 868): PERFECT!!\nDownPins Text (320, 668): 54 / 54\n", "> click Touch Panel",
-            "showRectangle(False)", "[Adfurikun] showIntersAd", "scenes: StageSelect");
+            "showRectangle(False)", "[Adfurikun] showIntersAd", "scenes: StageSelect", "StageCleared Image (548, 608): [select_icon_perfect]");
         Assert.Equal(score, game.Pref("StageScore10"));
         Assert.Equal(score, game.Pref("TotalHighScore"));
         Assert.Equal("1", game.Pref("StagePerfect10"));

@@ -26,7 +26,6 @@ namespace GooglePlayGames
         }
 
         public ILocalUser localUser => this;
-        public bool authenticated => signedIn;
 
         public void Authenticate(Action<bool> callback)
         {

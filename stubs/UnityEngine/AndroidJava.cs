@@ -3,10 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaException : Exception
-    {
-        public AndroidJavaException(string message) : base(message) { }
-    }
+    public class AndroidJavaException : Exception { }
 
     public class AndroidJavaObject : IDisposable
     {
@@ -16,7 +13,6 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Log(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(methodName + "()"); }
-        public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(methodName + "()"); }
         public T GetStatic<T>(string fieldName) { Console.WriteLine("[Android] " + className + "." + fieldName); return Result<T>(fieldName); }
         public void Dispose() { }

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum SystemLanguage { English = 10, Japanese = 22, Unknown = 42 }
+    public enum SystemLanguage { English = 10, Japanese = 22 }
 
     public static class Application
     {
@@ -20,7 +20,6 @@ namespace UnityEngine
         public static float deltaTime => inFixed ? fixedDeltaTime : 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)Engine.Clock;
-        public static int frameCount => Engine.FrameCount;
     }
 
     public static class Screen

@@ -10,7 +10,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool playOnAwake = true;
-        public float volume = 1f;
         public AudioMixerGroup outputAudioMixerGroup;
         bool playing;
         float end, oneShotEnd = -1f;

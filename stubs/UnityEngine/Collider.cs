@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Collider family, Bounds, Collision and PhysicMaterial (world AABBs only).
+// Stand-in for UnityEngine's Collider family, Collision and PhysicMaterial (world AABBs only).
 using System;
 
 namespace UnityEngine
@@ -8,7 +8,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         public PhysicMaterial material;
-        public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 
         public Collider() { Physics.colliders.Add(this); }
 
@@ -24,8 +23,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        public Bounds bounds { get { WorldBox(out Vector3 min, out Vector3 max); return new Bounds((min + max) * 0.5f, max - min); } }
 
         internal virtual Vector3 LocalCenter => Vector3.zero;
         internal virtual Vector3 HalfSize(Vector3 s) => Abs(s) * 0.5f;
@@ -97,36 +94,11 @@ namespace UnityEngine
         }
     }
 
-    // A unit box scaled by the transform.
-    public class MeshCollider : Collider
-    {
-        public bool convex;
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center, extents;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
-        public bool Contains(Vector3 p)
-        {
-            Vector3 a = min, b = max;
-            return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
-        }
-    }
-
     public class Collision
     {
         internal Collider c;
         internal Rigidbody rb;
-        internal Vector3 rv;
-        public Collider collider => c;
-        public Rigidbody rigidbody => rb;
         public GameObject gameObject => rb != null ? rb.gameObject : c.gameObject;
-        public Transform transform => gameObject.transform;
-        public Vector3 relativeVelocity => rv;
     }
 
     public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
@@ -138,7 +110,6 @@ namespace UnityEngine
         public float bounciness;
         public PhysicMaterialCombine frictionCombine = PhysicMaterialCombine.Average;
         public PhysicMaterialCombine bounceCombine = PhysicMaterialCombine.Average;
-        public PhysicMaterial() { }
         public PhysicMaterial(string name) { this.name = name; }
 
         static int Rank(PhysicMaterialCombine c) =>

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine's Component and Behaviour.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -10,9 +8,7 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go?.name; set { if (go is not null) go.name = value; } }
-        public string tag => go?.tag;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
     }
 
     public class Behaviour : Component

@@ -8,7 +8,6 @@ namespace UnityEngine
         static string Str(object m) => m == null ? "Null" : m.ToString();
         public static void Log(object message) => Console.WriteLine(Str(message));
         public static void LogError(object message) => Console.WriteLine("ERROR: " + Str(message));
-        public static void LogWarning(object message) => Console.WriteLine("WARNING: " + Str(message));
     }
 
     public static class Random
@@ -16,6 +15,5 @@ namespace UnityEngine
         static readonly System.Random rng = new System.Random(1);
         public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
     }
 }

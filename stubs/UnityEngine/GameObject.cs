@@ -54,12 +54,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in comps) if (type.IsInstanceOfType(c) && !c.IsDestroyed) return c;
-            return null;
-        }
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)

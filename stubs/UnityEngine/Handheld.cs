@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's Handheld activity indicator and AndroidActivityIndicatorStyle: prints the calls.
 namespace UnityEngine
 {
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+    public enum AndroidActivityIndicatorStyle { Large = 0 }
 
     public static class Handheld
     {

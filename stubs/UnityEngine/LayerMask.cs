@@ -5,10 +5,6 @@ namespace UnityEngine
     {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
             "Ball", "Explode", "FrontObj", "BallThrowRayFloor" };
-        int m;
-        public int value { get { return m; } set { m = value; } }
-        public static implicit operator int(LayerMask mask) => mask.m;
-        public static implicit operator LayerMask(int v) { LayerMask l; l.m = v; return l; }
 
         public static int NameToLayer(string layerName)
         {
@@ -16,7 +12,6 @@ namespace UnityEngine
                 if (names[i] != null && names[i] == layerName) return i;
             return -1;
         }
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] ?? "" : "";
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

@@ -16,8 +16,6 @@ namespace UnityEngine
                 return Time.time - start < Duration;
             }
         }
-        public bool isStopped => !isPlaying;
-        public void Play() { start = Time.time; stopped = false; }
         public void Stop() { stopped = true; }
     }
 }

@@ -7,9 +7,7 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         internal static readonly List<Collider> colliders = new List<Collider>();
@@ -51,7 +49,7 @@ namespace UnityEngine
             public override int GetHashCode() => RuntimeHelpers.GetHashCode(a) ^ RuntimeHelpers.GetHashCode(b);
         }
 
-        struct Contact { public Entry a, b; public bool trigger; public Vector3 rv; }
+        struct Contact { public Entry a, b; public bool trigger; }
         static float subH;
 
         static HashSet<Pair> prev = new HashSet<Pair>(), cur = new HashSet<Pair>();
@@ -190,8 +188,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Send(ev.a, "OnCollisionEnter", new Collision { c = ev.b.c, rb = ev.b.body?.rb, rv = ev.rv });
-                    Send(ev.b, "OnCollisionEnter", new Collision { c = ev.a.c, rb = ev.a.body?.rb, rv = -ev.rv });
+                    Send(ev.a, "OnCollisionEnter", new Collision { c = ev.b.c, rb = ev.b.body?.rb });
+                    Send(ev.b, "OnCollisionEnter", new Collision { c = ev.a.c, rb = ev.a.body?.rb });
                 }
             }
         }
@@ -226,16 +224,15 @@ namespace UnityEngine
             var key = new Pair(a.c, b.c);
             if (ox > 0f && oy > 0f && oz > 0f)
             {
-                Vector3 rv = a.Vel - b.Vel;
                 if (!trig) Resolve(a, b, ox, oy, oz);
-                Touch(key, a, b, trig, rv);
+                Touch(key, a, b, trig);
             }
-            else if (ox > -Margin && oy > -Margin && oz > -Margin && prev.Contains(key)) Touch(key, a, b, trig, Vector3.zero);
+            else if (ox > -Margin && oy > -Margin && oz > -Margin && prev.Contains(key)) Touch(key, a, b, trig);
         }
 
-        static void Touch(Pair key, Entry a, Entry b, bool trig, Vector3 rv)
+        static void Touch(Pair key, Entry a, Entry b, bool trig)
         {
-            if (cur.Add(key) && !prev.Contains(key)) events.Add(new Contact { a = a, b = b, trigger = trig, rv = rv });
+            if (cur.Add(key) && !prev.Contains(key)) events.Add(new Contact { a = a, b = b, trigger = trig });
         }
 
         static void Resolve(Entry a, Entry b, float ox, float oy, float oz)
@@ -282,9 +279,6 @@ namespace UnityEngine
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
             => Cast(ray.origin, ray.direction, 0f, out hitInfo, maxDistance, layerMask);
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Cast(origin, direction, 0f, out hitInfo, maxDistance, layerMask);
 
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
             => Cast(origin, direction, radius, out hitInfo, maxDistance, layerMask);

@@ -60,12 +60,9 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => D.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => D.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => D.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => D[key] = value;
         public static void SetFloat(string key, float value) => D[key] = value;
-        public static void SetString(string key, string value) => D[key] = value ?? "";
         public static bool HasKey(string key) => D.ContainsKey(key);
-        public static void DeleteKey(string key) => D.Remove(key);
         public static void DeleteAll() => D.Clear();
 
         public static void Save()

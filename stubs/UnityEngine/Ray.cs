@@ -17,10 +17,5 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public Transform transform
-        {
-            get { Rigidbody rb = rigidbody; return rb != null ? rb.transform : collider != null ? collider.transform : null; }
-        }
     }
 }

@@ -10,12 +10,6 @@ namespace UnityEngine
 
         public static Object Load(string path) => Table.TryGetValue(path, out Object[] a) && a.Length > 0 ? a[0] : null;
 
-        public static T Load<T>(string path) where T : Object
-        {
-            if (Table.TryGetValue(path, out Object[] a)) foreach (Object o in a) if (o is T t) return t;
-            return null;
-        }
-
         public static T[] LoadAll<T>(string path) where T : Object
         {
             List<T> list = new List<T>();

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
 
     public class Rigidbody : Component
     {
@@ -20,7 +20,6 @@ namespace UnityEngine
         public Rigidbody() { Physics.bodies.Add(this); }
 
         public Vector3 velocity { get { return v; } set { v = value; if (value.sqrMagnitude > 0f) WakeUp(); } }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         internal float InvMass => 1f / Math.Max(mass, 1e-4f);
 
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
@@ -53,7 +52,6 @@ namespace UnityEngine
             v = angularVelocity = force = accel = impulse = dv = Vector3.zero;
         }
         public void WakeUp() { sleeping = false; still = 0; }
-        public bool IsSleeping() => sleeping;
 
         internal void Integrate(float dt, Vector3 g)
         {

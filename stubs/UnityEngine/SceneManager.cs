@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.SceneManagement: scenes are built by code registered with Host.RegisterScene.
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Additive = 1 }
 
     public static class SceneManager
     {

@@ -6,7 +6,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
     }
 
     public interface ISocialPlatform
@@ -26,7 +25,6 @@ namespace UnityEngine
         class NoPlatform : ISocialPlatform, ILocalUser
         {
             public ILocalUser localUser => this;
-            public bool authenticated => false;
             public void Authenticate(Action<bool> callback) { Console.WriteLine("[Social] Authenticate: no platform"); callback?.Invoke(false); }
             public void ReportScore(long score, string board, Action<bool> callback) { Console.WriteLine("[Social] ReportScore " + score + " " + board + ": no platform"); callback?.Invoke(false); }
             public void ShowLeaderboardUI() { Console.WriteLine("[Social] Leaderboard: no platform"); }

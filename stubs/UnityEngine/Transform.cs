@@ -46,8 +46,6 @@ namespace UnityEngine
         }
 
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -74,8 +72,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string n) => Find(n);
-
-        public void SetParent(Transform p) => SetParent(p, true);
 
         public void SetParent(Transform p, bool worldPositionStays)
         {

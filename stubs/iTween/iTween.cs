@@ -6,12 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType
-    {
-        easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc, linear
-    }
+    public enum EaseType { easeInSine, easeOutSine, easeInOutSine, easeOutExpo, linear }
     public enum LoopType { none, loop, pingPong }
 
     static readonly List<iTween> all = new List<iTween>();
@@ -218,13 +213,7 @@ public class iTween : MonoBehaviour
         string n = ease.ToString();
         Func<float, float> f;
         if (n.EndsWith("Sine")) f = x => 1f - Mathf.Cos(x * Mathf.PI / 2f);
-        else if (n.EndsWith("Expo")) f = x => x <= 0f ? 0f : Mathf.Pow(2f, 10f * (x - 1f));
-        else if (n.EndsWith("Circ")) f = x => 1f - Mathf.Sqrt(1f - x * x);
-        else
-        {
-            float pw = n.EndsWith("Quad") ? 2f : n.EndsWith("Cubic") ? 3f : n.EndsWith("Quart") ? 4f : 5f;
-            f = x => Mathf.Pow(x, pw);
-        }
+        else f = x => x <= 0f ? 0f : Mathf.Pow(2f, 10f * (x - 1f));
         if (n.StartsWith("easeInOut")) return t < 0.5f ? f(2f * t) / 2f : 1f - f(2f - 2f * t) / 2f;
         if (n.StartsWith("easeOut")) return 1f - f(1f - t);
         return f(t);

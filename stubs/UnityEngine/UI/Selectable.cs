@@ -9,11 +9,7 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
-    public class Toggle : Selectable
-    {
-        public bool isOn;
-        public ToggleGroup group;
-    }
+    public class Toggle : Selectable { }
     public class ToggleGroup : Behaviour { }
     public class ScrollRect : MonoBehaviour
     {

@@ -8,8 +8,8 @@ public static class DebugCanvas
 {
     public static void Register()
     {
-        Host.RegisterResource("Debug/DebugTextOnly", Prefab(() => Text("DebugTextOnly", null, 0, 0).gameObject));
-        Host.RegisterResource("Debug/DebugParamContent", Prefab(() =>
+        Res("Debug/DebugTextOnly", () => Text("DebugTextOnly", null, 0, 0).gameObject);
+        Res("Debug/DebugParamContent", () =>
         {
             GameObject go = Ui("DebugParamContent", null);
             Add<DebugParamContent>(go);
@@ -17,7 +17,7 @@ public static class DebugCanvas
             Add<RepeatButton>(Button("Minus Button", go.transform, null).gameObject).transform.localPosition = new Vector3(200, 0, 0);
             Add<RepeatButton>(Button("Plus Button", go.transform, null).gameObject).transform.localPosition = new Vector3(260, 0, 0);
             return go;
-        }));
+        });
     }
 
     public static void Build()
@@ -27,8 +27,7 @@ public static class DebugCanvas
         Add<DebugCanvasController>(canvas);
         GameObject panel = Ui("DebugParam Panel", canvas.transform);
         DebugParamManager m = Add<DebugParamManager>(panel);
-        Transform pages = Ui("Pages", panel.transform).transform;
-        pages.localPosition = new Vector3(0, 500, 0);
+        Transform pages = At(Ui("Pages", panel.transform), 0, 500).transform;
         Page<DebugParamPageCommon>("DebugParamPageCommon", pages);
         foreach (Consts.BallTypes t in Enum.GetValues(typeof(Consts.BallTypes)))
             Set(Page<DebugParamPageBall>("DebugParamPageBall" + t, pages), "ballType", t);
@@ -36,17 +35,16 @@ public static class DebugCanvas
         Page<DebugParamPageGround>("DebugParamPageGround", pages);
         foreach (DebugParamPageGimmick.Gimmicks g in Enum.GetValues(typeof(DebugParamPageGimmick.Gimmicks)))
             Page<DebugParamPageGimmick>("DebugParamPage" + g, pages).gimmickType = g;
-        Button("Left Button", panel.transform, m.OnLeftButtonClicked).transform.localPosition = new Vector3(-250, -500, 0);
-        Button("Right Button", panel.transform, m.OnRightButtonClicked).transform.localPosition = new Vector3(250, -500, 0);
-        Button("Log Button", panel.transform, m.OnXcodeLogButtonClicked).transform.localPosition = new Vector3(0, -500, 0);
-        Button("DebugParam Button", canvas.transform, m.OnDebugParamButtonClicked).transform.localPosition = new Vector3(280, 520, 0);
+        At(Button("Left Button", panel.transform, m.OnLeftButtonClicked).gameObject, -250, -500);
+        At(Button("Right Button", panel.transform, m.OnRightButtonClicked).gameObject, 250, -500);
+        At(Button("Log Button", panel.transform, m.OnXcodeLogButtonClicked).gameObject, 0, -500);
+        At(Button("DebugParam Button", canvas.transform, m.OnDebugParamButtonClicked).gameObject, 280, 520);
     }
 
     // Each page has a background, so only the front page (the last sibling) is seen.
     static T Page<T>(string name, Transform pages) where T : Component
     {
-        GameObject page = Ui(name, pages);
-        Add<Image>(page);
+        GameObject page = Image(name, pages);
         ((RectTransform)page.transform).sizeDelta = new Vector2(640, 1400);
         return Add<T>(page);
     }

@@ -46,8 +46,6 @@ static class Menus
             Host.RegisterResource("bgm_" + s, new AudioClip("bgm_" + s, 60f));
     }
 
-    static void Res(string path, System.Func<GameObject> build) { Host.RegisterResource(path, Prefab(build)); }
-
     static void Sheet(string path, string prefix, int from, int to, int digits, string extra = null)
     {
         var list = new System.Collections.Generic.List<Object>();
@@ -56,31 +54,10 @@ static class Menus
         Host.RegisterResource(path, list.ToArray());
     }
 
-    static GameObject Image(string name, Transform parent)
-    {
-        GameObject go = Ui(name, parent);
-        Add<Image>(go);
-        return go;
-    }
-
     static GameObject EffectImage(string name, EffectImageController.ActionType type)
     {
         GameObject go = Image(name, null);
         Add<EffectImageController>(go).type = type;
-        return go;
-    }
-
-    // A canvas root at the screen centre and its CanvasArea: children placed at (x, y) from the centre.
-    static Transform Canvas(string name)
-    {
-        GameObject c = Ui(name, null);
-        c.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
-        return Ui("CanvasArea", c.transform).transform;
-    }
-
-    static GameObject At(GameObject go, float x, float y)
-    {
-        go.transform.localPosition = new Vector3(x, y, 0);
         return go;
     }
 

@@ -78,13 +78,6 @@ public static class Stages
         Host.RegisterScene("Round1Stage1", () => Stage(0));
     }
 
-    static GameObject Res(string path, System.Func<GameObject> build)
-    {
-        GameObject p = Prefab(build);
-        Host.RegisterResource(path, p);
-        return p;
-    }
-
     static GameObject Effect(string name, bool autoDestroy)
     {
         GameObject go = Go(name);

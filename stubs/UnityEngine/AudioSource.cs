@@ -1,20 +1,16 @@
 // Stand-in for UnityEngine's AudioSource: prints one line per Play/PlayOneShot/Stop (channel = object name#source index); isPlaying follows Time.time.
-using System.Collections.Generic;
 using UnityEngine.Audio;
 
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
-        static readonly List<AudioSource> all = new List<AudioSource>();
         public AudioClip clip;
         public bool loop;
         public bool playOnAwake = true;
         public AudioMixerGroup outputAudioMixerGroup;
         bool playing;
         float end, oneShotEnd = -1f;
-
-        public AudioSource() { all.Add(this); }
 
         public bool isPlaying => (playing && (loop || Time.time < end)) || Time.time < oneShotEnd;
 
@@ -40,12 +36,11 @@ namespace UnityEngine
 
         void Log(string what, AudioClip c)
         {
-            all.RemoveAll(s => s == null);
             int i = 0;
-            foreach (AudioSource s in all)
+            foreach (Component s in gameObject.comps)
             {
                 if (s == this) break;
-                if (s.gameObject == gameObject) i++;
+                if (s is AudioSource && !s.IsDestroyed) i++;
             }
             System.Console.WriteLine("[Audio] " + what + " " + (c != null ? c.name : "(none)") + " on " + gameObject.name + "#" + i);
         }

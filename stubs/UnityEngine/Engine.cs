@@ -133,6 +133,14 @@ namespace UnityEngine
                 if (t.gameObject.activeSelf) Activated(t.gameObject);
         }
 
+        // After SetActive or reparenting: awakes what became active, drops what went inactive.
+        internal static void ActiveChanged(GameObject g, bool was)
+        {
+            bool now = g.activeInHierarchy;
+            if (!was && now) Activated(g);
+            else if (was && !now) Deactivated();
+        }
+
         // Coroutines of objects no longer active in hierarchy are dropped, as in Unity.
         internal static void Deactivated()
         {
@@ -237,13 +245,13 @@ namespace UnityEngine
         }
 
         // ---- the frame ----
-        static void Pass(int msg, bool needStart = true)
+        static void Pass(int msg)
         {
             int n = Behaviours.Count;
             for (int i = 0; i < n; i++)
             {
                 MonoBehaviour b = Behaviours[i];
-                if (b.Msgs[msg] == null || b.IsDestroyed || !b.enabled || (needStart && !b.started) || !b.gameObject.activeInHierarchy) continue;
+                if (b.Msgs[msg] == null || b.IsDestroyed || !b.enabled || !b.started || !b.gameObject.activeInHierarchy) continue;
                 Send(b, msg);
             }
         }

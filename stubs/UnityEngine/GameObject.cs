@@ -44,8 +44,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             activeSelfRaw = value;
             if (!IsLive) return;
-            if (!was && activeInHierarchy) Engine.Activated(this);
-            else if (was && !value) Engine.Deactivated();
+            Engine.ActiveChanged(this, was);
         }
 
         public T GetComponent<T>()

@@ -70,7 +70,7 @@ namespace UnityEngine
             bodyMap.Clear();
             bodyList.Clear();
             bool any = false;
-            foreach (Rigidbody rb in bodies.ToArray())
+            foreach (Rigidbody rb in bodies)
             {
                 if (!IsLive(rb)) continue;
                 if (rb.isKinematic) { any = true; continue; }
@@ -292,7 +292,7 @@ namespace UnityEngine
             float best = maxDistance;
             bool found = false;
             Vector3 grow = new Vector3(r, r, r);
-            foreach (Collider c in colliders.ToArray())
+            foreach (Collider c in colliders)
             {
                 if (!c.enabled || !IsLive(c) || ((mask >> c.gameObject.layer) & 1) == 0) continue;
                 c.WorldBox(out Vector3 min, out Vector3 max);

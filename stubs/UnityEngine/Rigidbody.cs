@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force = 0, Impulse = 1 }
 
     public class Rigidbody : Component
     {
@@ -13,7 +13,7 @@ namespace UnityEngine
         public bool useGravity = true;
         public bool isKinematic;
         public Vector3 angularVelocity;
-        [NonSerialized] internal Vector3 v, force, accel, impulse, dv;
+        [NonSerialized] internal Vector3 v, force, impulse;
         [NonSerialized] internal bool sleeping;
         [NonSerialized] internal int still;
 
@@ -25,40 +25,33 @@ namespace UnityEngine
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: force += f; break;
-                case ForceMode.Impulse: impulse += f; break;
-                case ForceMode.VelocityChange: dv += f; break;
-                default: accel += f; break;
-            }
+            if (mode == ForceMode.Impulse) impulse += f;
+            else force += f;
             WakeUp();
         }
 
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius,
-            float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
         {
-            explosionPosition.y -= upwardsModifier;
             Vector3 d = transform.position - explosionPosition;
             float dist = d.magnitude;
             if (explosionRadius > 0f && dist > explosionRadius) return;
             float k = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
-            AddForce((dist > 1e-5f ? d / dist : Vector3.up) * (explosionForce * k), mode);
+            AddForce((dist > 1e-5f ? d / dist : Vector3.up) * (explosionForce * k));
         }
 
         public void Sleep()
         {
             sleeping = true;
-            v = angularVelocity = force = accel = impulse = dv = Vector3.zero;
+            v = angularVelocity = force = impulse = Vector3.zero;
         }
         public void WakeUp() { sleeping = false; still = 0; }
 
         internal void Integrate(float dt, Vector3 g)
         {
             float im = InvMass;
-            v += impulse * im + dv + (force * im + accel + (useGravity ? g : Vector3.zero)) * dt;
+            v += impulse * im + (force * im + (useGravity ? g : Vector3.zero)) * dt;
             v *= 1f / (1f + drag * dt);
-            force = accel = impulse = dv = Vector3.zero;
+            force = impulse = Vector3.zero;
         }
     }
 }

@@ -89,9 +89,7 @@ namespace UnityEngine
                 Vector3 ps = p is null ? new Vector3(1f, 1f, 1f) : p.lossyScale;
                 ls = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
-            bool now = go.activeInHierarchy;
-            if (!was && now) Engine.Activated(go);
-            else if (was && !now) Engine.Deactivated();
+            Engine.ActiveChanged(go, was);
         }
 
         public void SetAsLastSibling()

@@ -118,7 +118,7 @@ public class iTween : MonoBehaviour
     {
         running = true;
         foreach (iTween t in all.ToArray())
-            if (t != this && t.running && !t.stopped && t.gameObject == gameObject && t.type == type && t.method == method && type != "value") t.Kill();
+            if (t != this && t.running && t.gameObject == gameObject && t.type == type && t.method == method && type != "value") t.Kill();
         float distance;
         if (type == "value")
         {

@@ -4,7 +4,7 @@ using Xunit;
 // Jobs 13-15 of ../shared/JOBS.md: the debug parameter pages, the debug log and sound, each a fresh process.
 public class DebugSoundTests
 {
-    const string ToStage1 = "wait 2;click Start Button;wait 2;click Stage Button(Clone)#1;";
+    const string ToStage1 = GameProcess.ToStageSelect + "click Stage Button(Clone)#1;";
 
     [Fact]
     public void DebugPagesSaveOnCloseAndComeBackAfterARestart()

@@ -13,6 +13,14 @@ public class GameProcess
     public readonly string PrefsPath = Path.Combine(Path.GetTempPath(), "bowling-" + Guid.NewGuid().ToString("N") + ".prefs");
     public string Output = "";
 
+    // From the boot through Title's Start button to stage select.
+    public const string ToStageSelect = "wait 2;click Start Button;wait 2;";
+
+    // A flick, then the waits and the taps on its messages that see the throw out to the next ball.
+    public static string Flick(string drag) => drag + ";wait 5;tap 320 900;wait 1;tap 320 900;wait 3;";
+
+    public static int Count(string o, string s) => o.Split(s).Length - 1;
+
     public string Run(string script, string lang = "en_US.UTF-8", string refuse = null)
     {
         string dir = AppContext.BaseDirectory;

@@ -1,16 +1,15 @@
 using System;
 using System.Linq;
 using Xunit;
+using static GameProcess;
 
 // Jobs 2, 3, 8 and 16 of ../shared/JOBS.md: stage select, HowTo, collection and links, each a fresh process.
 public class MenuTests
 {
-    const string ToStageSelect = "wait 2;click Start Button;wait 2;";
-
     // Plays stage n from stage select with flicks dx from the ball, one aimed at each red pin, the one in front
     // last (the first start of a save passes HowTo with one more tap), then taps the result back to stage select.
     static string Play(int n, bool first, params int[] dx) => "click Stage Button(Clone)#" + n + ";wait 2;" + (first ? "tap 320 500;wait 2;" : "")
-        + "tap 320 500;wait 6;" + string.Concat(dx.Select(x => "drag 320 333 " + (320 + x) + " 633 0.1;wait 5;tap 320 900;wait 1;tap 320 900;wait 3;"))
+        + "tap 320 500;wait 6;" + string.Concat(dx.Select(x => Flick("drag 320 333 " + (320 + x) + " 633 0.1")))
         + "wait 3;click Touch Panel;wait 2;";
 
     static string[] Shows(string o) => o.Split("> show");
@@ -65,7 +64,7 @@ public class MenuTests
         Assert.Equal("1", game.Pref("GotFigureType2"));
         Assert.Contains("Text (80, 738): ？？？\nText (240, 738): ゲームカセット\nText (400, 738): ？？？\n", s[1]);
         Assert.Contains("Collected Item(Clone) (176, 888): [collection_icon_02]", s[1]);
-        Assert.Equal(39, s[1].Split("？？？").Length - 1);
+        Assert.Equal(39, Count(s[1], "？？？"));
         Assert.Contains("Text (-400, 738): ゲームカセット", s[2]);
         Assert.Contains("Text (-1040, 738): ゲームカセット", s[3]);
         Assert.Contains("scenes: StageSelect", s[4]);

@@ -1,12 +1,12 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameProcess;
 
 // Jobs 4-7 of ../shared/JOBS.md (play a stage, its gimmicks, the result, give up), each a fresh process, then the
 // score and clear rules of the result, checked against the numbers a played run prints.
 public class PlayTests
 {
-    const string ToStageSelect = "wait 2;click Start Button;wait 2;";
     const string Straight = "drag 320 333 320 633 0.1", Off = "drag 320 333 600 433 0.1";
 
     // Stage n from stage select (the first start of a save passes HowTo with one more tap): a show of the loaded
@@ -17,7 +17,6 @@ public class PlayTests
     // Each flick, waiting out its throw, then a show (the Result once the balls run out or every red pin is down).
     static string Throws(params string[] flicks) => string.Concat(flicks.Select(f => f + ";wait 16;")) + "show;";
 
-    static int Count(string o, string s) => o.Split(s).Length - 1;
     static int Value(string o, string name) => int.Parse(Regex.Match(o, Regex.Escape(name) + @"( \(\d+, \d+\))?: (\d+)").Groups[2].Value);
 
     [Fact]

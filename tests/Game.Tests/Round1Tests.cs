@@ -1,19 +1,19 @@
 using System;
 using Xunit;
+using static GameProcess;
 
 // Jobs 9-12 of ../shared/JOBS.md: the Round1 tournament, ranking, share and ads, each a fresh process.
 public class Round1Tests
 {
-    static string Throw(int x) => "drag 320 333 " + x + " 633 0.1;wait 5;tap 320 900;wait 1;tap 320 900;wait 3;show;";
+    static string Throw(int x) => Flick("drag 320 333 " + x + " 633 0.1") + "show;";
 
     // From the Title banner through Round1HowTo (first tap) and the intro (second tap) to five throws; the first
     // three bring the whole 18-pin rack down (1170 at most), so the stage reloads for the last two.
     static readonly string Round1 = "wait 2;click R1Start Button;wait 2;tap 320 500;wait 2;tap 320 500;wait 6;show;"
         + Throw(320) + Throw(280) + Throw(360) + Throw(320) + Throw(320);
 
-    const string Stage1 = "wait 2;click Start Button;wait 2;click Stage Button(Clone)#1;wait 2;tap 320 500;wait 2;tap 320 500;wait 6;"
-        + "drag 320 333 320 633 0.1;wait 5;tap 320 900;wait 1;tap 320 900;wait 3;drag 320 380 155 680 0.1;wait 5;tap 320 900;wait 1;tap 320 900;wait 3;"
-        + "drag 320 333 494 633 0.1;wait 5;tap 320 900;wait 1;tap 320 900;wait 6;show;";
+    static readonly string Stage1 = ToStageSelect + "click Stage Button(Clone)#1;wait 2;tap 320 500;wait 2;tap 320 500;wait 6;"
+        + Flick("drag 320 333 320 633 0.1") + Flick("drag 320 380 155 680 0.1") + Flick("drag 320 333 494 633 0.1") + "wait 3;show;";
 
     [Fact]
     public void Round1FiveThrowsReportTheScoreAndSaveTheHighScore()

@@ -4,7 +4,7 @@ using Xunit;
 using static GameProcess;
 
 // Jobs 4-7 of ../shared/JOBS.md (play a stage, its gimmicks, the result, give up), each a fresh process, then the
-// score and clear rules of the result, checked against the numbers a played run prints.
+// score, clear and perfect rules of the result, checked against the numbers a played run prints.
 public class PlayTests
 {
     const string Straight = "drag 320 333 320 633 0.1", Off = "drag 320 333 600 433 0.1";
@@ -96,42 +96,31 @@ public class PlayTests
     static string[] Plays(GameProcess game, string script) => game.Run(ToStageSelect + script).Split("> click Stage Button").Skip(1).ToArray();
 
     [Fact]
-    public void ScoreIsTenAPinAThousandARedPinThreeThousandForTheGiftBoxAThousandForAClearAndThreeThousandABall()
-    {
-        string[] plays = Plays(new GameProcess(), Enter(1, true) + Throws(Straight, "drag 320 380 155 680 0.1", "drag 320 333 494 633 0.1")
-            + "click Touch Panel;wait 2;" + Enter(2) + Throws(Straight, Off, Off, Off, Off));
-        var kinds = plays.Select(p =>
-        {
-            int balls = Count(p.Split("> show")[1], "Remain Ball Image"), pins = Value(p, "DownPins Text"), reds = Count(p, "se_hit_redpin");
-            bool gift = p.Contains("se_hit_figure"), clear = p.Contains("se_clear");
-            Assert.Equal(pins * 10 + reds * 1000 + (gift ? 3000 : 0) + (clear ? 1000 : 0) + balls * 3000, Value(p, "ScoreValue Text"));
-            return (gift, clear);
-        });
-        Assert.Equal(new[] { (false, true), (true, false) }, kinds.ToArray());
-    }
-
-    [Fact]
-    public void ClearIsEveryRedPinDownOnlyAClearSavesItsScoreAndPerfectNeedsEveryPin()
+    public void ScoreClearAndPerfectFollowTheirRulesAndOnlyAClearIsSaved()
     {
         var game = new GameProcess();
-        string[] plays = Plays(game, Enter(1, true) + Throws(Straight, Off, Off, Off, Off) + "click Touch Panel;wait 2;" + Enter(2) + Throws(Straight, "drag 320 333 245 633 0.1"));
-        int best = 0;
-        for (int i = 0; i < 2; i++)
+        string[] plays = Plays(game, Enter(1, true) + Throws(Straight, "drag 320 380 155 680 0.1", "drag 320 333 494 633 0.1")
+            + "click Touch Panel;wait 2;" + Enter(2) + Throws(Straight, Off, Off, Off, Off));
+        var kinds = plays.Select((p, i) =>
         {
-            string p = plays[i], result = p.Split("> show")[3];
+            string[] shows = p.Split("> show");
+            string result = shows[3];
+            int balls = Count(shows[1], "Remain Ball Image"), pins = Value(result, "DownPins Text"), reds = Count(p, "se_hit_redpin");
             int score = Value(result, "ScoreValue Text");
-            bool clear = Count(p, "se_hit_redpin") == Count(p.Split("> show")[2], "RedPin");
-            Assert.Equal(clear, p.Contains("se_clear"));
-            Assert.Equal(i == 1, clear);
-            // A fail comes only once every ball of the rack has been thrown.
-            if (!clear) Assert.Equal(Count(p.Split("> show")[1], "Remain Ball Image"), Count(p, "se_ball"));
+            bool gift = p.Contains("se_hit_figure"), clear = p.Contains("se_clear");
+            Assert.Equal(pins * 10 + reds * 1000 + (gift ? 3000 : 0) + (clear ? 1000 : 0) + balls * 3000, score);
+            // A clear is every red pin down; a fail comes only once every ball of the rack has been thrown.
+            Assert.Equal(clear, reds == Count(shows[2], "RedPin"));
+            if (!clear) Assert.Equal(balls, Count(p, "se_ball"));
+            // Only a clear saves its score (NEW! on the first); PERFECT!! needs every pin down.
             Assert.Equal(clear ? score : 0, int.Parse(game.Pref("StageScore" + (i + 1))));
             Assert.Equal(clear, result.Contains("NEW!"));
-            best += clear ? score : 0;
             bool perfect = clear && Regex.IsMatch(result, @"DownPins Text \(\d+, \d+\): (\d+) / \1\n");
             Assert.Equal(perfect, result.Contains("PERFECT!!"));
             Assert.Equal(perfect ? "1" : null, game.Pref("StagePerfect" + (i + 1)));
-        }
-        Assert.Equal(best.ToString(), game.Pref("TotalHighScore"));
+            return (gift, clear, clear ? score : 0);
+        }).ToArray();
+        Assert.Equal(new[] { (false, true), (true, false) }, kinds.Select(k => (k.gift, k.clear)).ToArray());
+        Assert.Equal(kinds.Sum(k => k.Item3).ToString(), game.Pref("TotalHighScore"));
     }
 }

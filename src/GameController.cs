@@ -186,9 +186,7 @@ public class GameController : StatableMonoBehaviour
 	/// <summary>ボールが最初にピンにぶつかったとき、ゲーム最低保証時間の短縮を開始</summary>
 	public void BallFirstCollidedToPin ()
 	{
-		// Subtracting pulls StateTime back by 5 s, which gives the throw more time before the
-		// Moving-state limits apply.
-		StateTime -= AfterFirstCollidedTime;
+		StateTime += AfterFirstCollidedTime;
 	}
 
 	/// <summary>ボールが落ちた時の状態を通知</summary>

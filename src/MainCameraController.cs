@@ -108,9 +108,7 @@ public class MainCameraController : StatableMonoBehaviour {
 	private void EndMovingToStartPosition() {
 		Reset ();
 		isEndMovingToStartPosition = true;
-		// Taken after Reset, so this is the camera height at startPos; StartSetAddRate measures
-		// the target's rise from it.
-		startTargetY = transform.position.y;
+		startTargetY = target.transform.position.y;
 		State = (int)States.Waiting;
 	}
 	

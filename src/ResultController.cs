@@ -204,7 +204,7 @@ public class ResultController : StatableMonoBehaviour {
 		if (Application.systemLanguage == SystemLanguage.Japanese) {
 			message = "【" + AppConfig.Instance.AppName() + "】今回の記録:";
 			if (resultData.IsGameClear()) {
-				message += totalScore;
+				message += stageScore;
 			}
 			else {
 				message += "失敗";
@@ -213,7 +213,7 @@ public class ResultController : StatableMonoBehaviour {
 		else {
 			message = "[" + AppConfig.Instance.AppName() + "]SCORE:";
 			if (resultData.IsGameClear()) {
-				message += totalScore;
+				message += stageScore;
 			}
 			else {
 				message += "FAIL";

@@ -144,10 +144,10 @@ public class TitleController : StatableMonoBehaviour {
 		GameSound.SeOk();
 		Application.OpenURL("http://api.studio.example/app_android/index.html");
 	}
-	/// <summary>
-	/// State switches to FadeOut even if the scene load is refused.
-	/// </summary>
 	public void OnRound1StartButtonClicked(){
+		if(!SceneFade.IsFadeEnd()) {
+			return;
+		}
 		ChangeBannerAdvertise();
 		GameController.needLoadStage = true;
 		

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 using static GameProcess;
 
@@ -12,8 +14,9 @@ public class Round1Tests
     static readonly string Round1 = "wait 2;click R1Start Button;wait 2;tap 320 500;wait 2;tap 320 500;wait 6;show;"
         + Throw(320) + Throw(280) + Throw(360) + Throw(320) + Throw(320);
 
-    static readonly string Stage1 = ToStageSelect + "click Stage Button(Clone)#1;wait 2;tap 320 500;wait 2;tap 320 500;wait 6;"
-        + Flick("drag 320 333 320 633 0.1") + Flick("drag 320 380 155 680 0.1") + Flick("drag 320 333 494 633 0.1") + "wait 3;show;";
+    static readonly string Clear1 = Flick("drag 320 333 320 633 0.1") + Flick("drag 320 380 155 680 0.1") + Flick("drag 320 333 494 633 0.1") + "wait 3;show;";
+
+    static readonly string Stage1 = ToStageSelect + "click Stage Button(Clone)#1;wait 2;tap 320 500;wait 2;tap 320 500;wait 6;" + Clear1;
 
     [Fact]
     public void Round1FiveThrowsReportTheScoreAndSaveTheHighScore()
@@ -53,8 +56,12 @@ public class Round1Tests
     public void ResultAndRound1ResultShareTheirText()
     {
         var game = new GameProcess();
-        string o = game.Run(Stage1 + "click SNS Button", "ja_JP.UTF-8");
-        Assert.Contains("[SocialConnector] Share: 【１０００本ボウリング】今回の記録:" + game.Pref("TotalHighScore") + " #１０００本ボウリング http://apps.example/bowling", o);
+        // Stage 1 again, a miss first: a clear that scores below the stage's best shares its own score.
+        string o = game.Run(Stage1 + "click Touch Panel;wait 2;click Stage Button(Clone)#1;wait 2;tap 320 500;wait 6;"
+            + Flick("drag 320 333 600 433 0.1") + Clear1 + "click SNS Button", "ja_JP.UTF-8");
+        string score = Regex.Matches(o, @"ScoreValue Text \(\d+, \d+\): (\d+)").Last().Groups[1].Value;
+        Assert.True(int.Parse(score) < int.Parse(game.Pref("StageScore1")), score);
+        Assert.Contains("[SocialConnector] Share: 【１０００本ボウリング】今回の記録:" + score + " #１０００本ボウリング http://apps.example/bowling", o);
         o = game.Run(Round1 + "click SNS Button");
         Assert.Contains("[SocialConnector] Share: [Sousand Bowling]SCORE:" + game.Pref("Round1ChallengeHighScore") + " #１０００本ボウリング http://apps.studio.example/bowling", o);
     }

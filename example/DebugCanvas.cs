@@ -14,8 +14,9 @@ public static class DebugCanvas
             GameObject go = Ui("DebugParamContent", null);
             Add<DebugParamContent>(go);
             Text("Text", go.transform, 0, 0);
-            Add<RepeatButton>(Button("Minus Button", go.transform, null).gameObject).transform.localPosition = new Vector3(200, 0, 0);
-            Add<RepeatButton>(Button("Plus Button", go.transform, null).gameObject).transform.localPosition = new Vector3(260, 0, 0);
+            // As a scene sets them: a short press steps once, a press held over half a second repeats every frame.
+            Add<RepeatButton>(At(Button("Minus Button", go.transform, null).gameObject, 200, 0)).DelayTime = 0.5f;
+            Add<RepeatButton>(At(Button("Plus Button", go.transform, null).gameObject, 260, 0)).DelayTime = 0.5f;
             return go;
         });
     }

@@ -3,6 +3,8 @@
 //   wait SECONDS           runs SECONDS / Time.deltaTime frames
 //   click NAME[#N]         invokes onClick of the active Button on the live object NAME (the N-th one, 1-based,
 //                          in creation order, e.g. "click Stage Button(Clone)#12" for stage 12), then one frame
+//   hold NAME[#N] SECONDS  a finger held on that button: OnPointerDown on its RepeatButton, frames for SECONDS,
+//                          OnPointerUp, then the click (a release over the button clicks it)
 //   tap X Y                touch at (X, Y) pixels, y up: Began one frame, Ended the next
 //   drag X0 Y0 X1 Y1 SECONDS   Began, Moved each frame over SECONDS, Ended
 //   tilt X Y Z             sets Input.acceleration
@@ -57,6 +59,10 @@ static class Program
         {
             case "wait": Frames(F(w[1])); break;
             case "click": Click(line.Substring(5).Trim()); break;
+            case "hold":
+                float held = F(w[w.Length - 1]);
+                Click(line.Substring(4, line.LastIndexOf(' ') - 4).Trim(), held);
+                break;
             case "tap":
                 Host.SetTouch(F(w[1]), F(w[2]), TouchPhase.Began); Host.Frame();
                 Host.SetTouch(F(w[1]), F(w[2]), TouchPhase.Ended); Host.Frame();
@@ -70,7 +76,7 @@ static class Program
         }
     }
 
-    static void Click(string name)
+    static void Click(string name, float held = 0)
     {
         int n = 1, hash = name.LastIndexOf('#');
         if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
@@ -82,6 +88,10 @@ static class Program
             .Skip(n - 1).FirstOrDefault();
         if (b == null) { Console.WriteLine("error: no active button " + name + (n > 1 ? "#" + n : "")); return; }
         if (!b.interactable) { Console.WriteLine("error: button " + name + " is not interactable"); return; }
+        RepeatButton r = b.GetComponent<RepeatButton>();
+        if (r != null) r.OnPointerDown();
+        Frames(held);
+        if (r != null) r.OnPointerUp();
         try { b.onClick.Invoke(); }
         catch (Exception e) { Console.WriteLine("ERROR: " + e); }
         Host.Frame();

@@ -10,10 +10,12 @@ public class DebugSoundTests
     public void DebugPagesSaveOnCloseAndComeBackAfterARestart()
     {
         var game = new GameProcess();
-        // Left wraps to the last page (Bumper); its BounceCombine (#90) stays at its top, Maximum, then steps down.
+        // Left wraps to the last page (Bumper); its BounceCombine (#90) stays at its top, Maximum, then steps down;
+        // a held plus repeats DynamicFriction (#86) from 0.6 up to its max, 1.
         game.Run(ToStage1 + "wait 2;tap 320 500;wait 2;tap 320 500;wait 6;click DebugParam Button;click Left Button;"
-            + "click Plus Button#90;click Minus Button#90;click Plus Button#5;click DebugParam Button;wait 3");
+            + "click Plus Button#90;click Minus Button#90;hold Plus Button#86 3;click Plus Button#5;click DebugParam Button;wait 3");
         Assert.Equal("2", game.Pref("BumperPM.BounceCombine"));
+        Assert.Equal("1", game.Pref("BumperPM.DynamicFriction"));
         Assert.Equal("1", game.Pref("CutIntroduction"));
         string o = game.Run(ToStage1 + "wait 3;click DebugParam Button;show;click Left Button;show;click Log Button");
         GameProcess.Ordered(o, "Play bgm_intro", "Play bgm_main", "> click DebugParam Button", "CutIntroduction: true", "> click Left Button",

@@ -15,8 +15,6 @@ public static class GameScene
     {
         GameObject go = At(Ui(name, parent), x, y);
         for (int i = 0; i < n; i++) Image("Digit Image", go.transform, i * 40, 0);
-        // The ones digit shows 0 from the scene, as NumberCounter never sets it for 0.
-        go.transform.GetChild(n - 1).GetComponent<Image>().sprite = System.Array.Find(Resources.LoadAll<Sprite>("GameSprites"), s => s.name == "pin_num_0");
         Add<NumberCounter>(go);
     }
 

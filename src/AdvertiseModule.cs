@@ -34,6 +34,13 @@ public class AdvertiseModule : SingletonMonoBehaviour<AdvertiseModule>
 
     public void StartModule()
     {
+#if UNITY_IOS
+        // The iOS handle is made once, like the Java object below.
+        if (objcPtr == IntPtr.Zero)
+        {
+            objcPtr = AdvertiseModule_Create();
+        }
+#endif
         try
         {
             // Only the first successful call builds the Java object; later calls reuse the static

@@ -57,7 +57,7 @@ public class BallExplosive : MonoBehaviour {
 
     void OnDestroy() {
         if (text) {
-            text.gameObject.SetActive(false);
+            Destroy(text.gameObject);
         }
     }
 
@@ -91,9 +91,9 @@ public class BallExplosive : MonoBehaviour {
         Instantiate(explodeColliderPrefab, transform.position, Quaternion.Euler(effectRotation));
         gameObject.GetComponent<BallController>().HideNameText();
         gameController.BallExploded();
-        // The ball is deactivated, not destroyed; Reset reactivates it, but the label destroyed on
-        // the next line is not recreated.
+        // The ball is deactivated, not destroyed; Reset reactivates it, so the label is only hidden
+        // here and goes with the ball in OnDestroy.
         gameObject.SetActive(false);
-        Destroy(targetNameText.gameObject);
+        text.gameObject.SetActive(false);
     }
 }

@@ -147,6 +147,8 @@ public abstract class BowlingPinControllerBase : GimmickControllerBase
         // Pinの角度が一定値以上なら倒れていると判断
         var firstAngleX = startLocalEulerAngles.x;
         var currentAngleX = this.transform.eulerAngles.x;
+        // Taken to the nearest turn of the first angle, so 359.9 reads as -0.1 next to 0.
+        currentAngleX = firstAngleX + Mathf.DeltaAngle(firstAngleX, currentAngleX);
         if (currentAngleX == firstAngleX)
         {
             return false;

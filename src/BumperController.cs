@@ -38,11 +38,12 @@ public class BumperController : GimmickControllerBase
     void BounceBall(GameObject ball)
     {
         var rb = ball.GetComponent<Rigidbody>();
-        // Faster balls keep their speed; only slow ones are raised to the minimum.
-        if (rb.velocity.magnitude < BumperMinMagnitude)
+        // Faster balls keep their speed; only slow ones are raised to the minimum. A ball at speed
+        // zero has no direction to be pushed along and is left as it is.
+        if (rb.velocity.magnitude > 0f && rb.velocity.magnitude < BumperMinMagnitude)
         {
             // Ratio of target to current speed, used to scale spin to match. A ball at 5 gets a
-            // factor of 4. A ball at speed zero makes this divide by zero.
+            // factor of 4.
             float beforeMagnitude = BumperMinMagnitude / rb.velocity.magnitude;
             rb.velocity = rb.velocity.normalized * BumperMinMagnitude;
             rb.angularVelocity *= beforeMagnitude;

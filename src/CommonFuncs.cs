@@ -125,7 +125,9 @@ public class CommonFuncs : MonoBehaviour
             if (useAssert)
                 Debug.Log("Error Fit Ground 接地に失敗したオブジェクトあります。おそらく床がなかった");
 
-            // On a miss the object stays lifted by 100.
+            // On a miss the object goes back where it was.
+            pos.y -= 100;
+            obj.transform.position = pos;
             return false;
         }
 

@@ -1132,8 +1132,8 @@ public class GameController : StatableMonoBehaviour
 			score += 1000;
 		}
 		
-		// Adds 3000 for each ball from CurrentStageBallsMax.
-		score += ballManager.CurrentStageBallsMax() * 3000;
+		// Adds 3000 for each ball left unthrown.
+		score += ballManager.remainingBalls * 3000;
 		
 		resultData.currentStageScore = score;
 	}

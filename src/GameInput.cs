@@ -212,6 +212,7 @@ public class GameInput : SingletonMonoBehaviour<GameInput> {
 				touchCount = 1;
 				phase = GameTouchPhase.Ended;
 				touchedPosition = Input.mousePosition;
+				endPosition = Input.mousePosition;
 			} else {
 				touchCount = 0;
 				phase = GameTouchPhase.None;
@@ -261,6 +262,7 @@ public class GameInput : SingletonMonoBehaviour<GameInput> {
 			case TouchPhase.Ended:
 			{
 				phase = GameTouchPhase.Ended;
+				endPosition = touchData.position;
 				break;
 			}
 			case TouchPhase.Canceled:

@@ -145,6 +145,8 @@ public class GiftBoxController : GimmickControllerBase
             // Pinの角度が一定値以上なら倒れていると判断
             float firstAngleX = firstEulerAngles.x;
             float currentAngleX = this.transform.eulerAngles.x;
+            // Taken to the nearest turn of the first angle, so 359.9 reads as -0.1 next to 0.
+            currentAngleX = firstAngleX + Mathf.DeltaAngle(firstAngleX, currentAngleX);
             // Uses only the x angle, with a 0.5 degree tolerance either side. A box tipped around
             // z or y alone counts as down only if it is still moving.
             if (currentAngleX == firstAngleX)

@@ -57,6 +57,7 @@ public class HighCameraController : MonoBehaviour {
     /// </summary>
     private Vector3[] curvePath;
     private Quaternion startRotation;
+    private Coroutine zoomCoroutine;
 
 	/// <summary>
 	/// The pose is restored before the coroutine starts, so the tween path is built from the start
@@ -66,13 +67,14 @@ public class HighCameraController : MonoBehaviour {
         //必ず初期化の動作を1行目に持ってくる。
         transform.position = startPos;
         transform.rotation = startRotation;
-        StartCoroutine(ZoomCoroutine());
+        zoomCoroutine = StartCoroutine(ZoomCoroutine());
     }
 
     public void Reset() {
-        // StopCoroutine is given a new enumerator here, so the running ZoomCoroutine keeps going;
-        // only the iTween stop and the pose reset take effect.
-        StopCoroutine(ZoomCoroutine());
+        // Stops the running ZoomCoroutine, so its end cannot cut a later move short.
+        if (zoomCoroutine != null) {
+            StopCoroutine(zoomCoroutine);
+        }
         iTween.Stop(gameObject);
         transform.position = startPos;
         transform.rotation = startRotation;

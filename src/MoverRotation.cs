@@ -52,8 +52,15 @@ public class MoverRotation : MoverBase
 
         this.startModelsWorldEulerAngles = this.models.transform.rotation.eulerAngles;
         this.rotateToWorldEulerAngles = this.startModelsWorldEulerAngles;
-        // The ping-pong end point is always on y, even for types that spin around z.
-        this.rotateToWorldEulerAngles.y += rotateToDegree;
+        // The ping-pong end point is on the axis the type spins around: y, or z for the others.
+        if (rotationType == RotationTypes.MerryGoRound)
+        {
+            this.rotateToWorldEulerAngles.y += rotateToDegree;
+        }
+        else
+        {
+            this.rotateToWorldEulerAngles.z += rotateToDegree;
+        }
     }
 
     protected override void Start()
@@ -161,9 +168,7 @@ public class MoverRotation : MoverBase
     private void UpdateFerrisWheel()
     {
         Vector3 rot = models.transform.rotation.eulerAngles;
-        // Uses the fixed time step, not frame time, so the wheel's speed depends on the frame
-        // rate.
-        float eulerAnglesDegree = Time.fixedDeltaTime * rotateSpeedBySec;
+        float eulerAnglesDegree = Time.deltaTime * rotateSpeedBySec;
         rot.z += eulerAnglesDegree;
         models.transform.rotation = Quaternion.Euler(rot);
 

@@ -89,9 +89,10 @@ public class NumberCounter : StatableMonoBehaviour {
 	}
 
 	void HideOrShowZero(int digitIndex) {
-		// Index 0 is never hidden or changed here, so it keeps its current sprite.
+		// Index 0 is never hidden; it shows 0.
 		if(digitIndex==0) {
 			//0を表示させたい
+			SetDigit(digitIndex, 0);
 			return;
 		}
 		Image digit = digits[digitIndex];

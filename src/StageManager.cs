@@ -238,13 +238,12 @@ public class StageManager : MonoBehaviour {
 	}
 
 	void GroupingPins() {
-		// Only normal pins get a group; with 120 pins the max is 120/50+1 = 3, while IDs run 1..49
-		// then 0.
+		// Only normal pins get a group; with 120 pins the max is 120/50+1 = 3, and IDs run 1, 2, 0.
 		foreach (BowlingPinControllerBase ctrl in normalPinsList) {
 			{
 				groupCounter++;
-				ctrl.updateGroupID = groupCounter % GroupSize;
 				ctrl.updateGroupIDMax = (NumAllPinsMax() / GroupSize) + 1;
+				ctrl.updateGroupID = groupCounter % ctrl.updateGroupIDMax;
 			}
 		}
 	}

@@ -17,5 +17,11 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Cos(float f) => (float)Math.Cos(f);
+        // The shortest signed turn from current to target, in (-180, 180].
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = ((target - current) % 360f + 360f) % 360f;
+            return d > 180f ? d - 360f : d;
+        }
     }
 }

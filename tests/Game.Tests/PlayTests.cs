@@ -108,7 +108,8 @@ public class PlayTests
             int balls = Count(shows[1], "Remain Ball Image"), pins = Value(result, "DownPins Text"), reds = Count(p, "se_hit_redpin");
             int score = Value(result, "ScoreValue Text");
             bool gift = p.Contains("se_hit_figure"), clear = p.Contains("se_clear");
-            Assert.Equal(pins * 10 + reds * 1000 + (gift ? 3000 : 0) + (clear ? 1000 : 0) + balls * 3000, score);
+            // Each ball left unthrown adds 3000.
+            Assert.Equal(pins * 10 + reds * 1000 + (gift ? 3000 : 0) + (clear ? 1000 : 0) + (balls - Count(p, "se_ball")) * 3000, score);
             // A clear is every red pin down; a fail comes only once every ball of the rack has been thrown.
             Assert.Equal(clear, reds == Count(shows[2], "RedPin"));
             if (!clear) Assert.Equal(balls, Count(p, "se_ball"));

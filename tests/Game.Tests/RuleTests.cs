@@ -119,6 +119,39 @@ public class RuleTests
         Near(slow, meter.AverageVelocity);
     }
 
+    [Fact]
+    public void PinJustBehindItsStartAngleStandsAndOnePastTheThresholdIsDown()
+    {
+        if (GameObject.Find("GameController") == null) new GameObject("GameController");
+        var pin = new GameObject("BowlingPin", typeof(Rigidbody)).AddComponent<BowlingPinController>();
+        Host.Frame();
+        pin.rb.Sleep();
+        pin.transform.eulerAngles = new Vector3(-0.3f, 0f, 0f);
+        Assert.False(pin.IsDown());
+        pin.transform.eulerAngles = new Vector3(-1f, 0f, 0f);
+        Assert.True(pin.IsDown());
+    }
+
+    [Fact]
+    public void FerrisWheelTurnsByFrameTimeAndItsPingPongEndsOnItsOwnAxis()
+    {
+        Application.targetFrameRate = 30;
+        var mover = new GameObject("MoverRotation");
+        mover.SetActive(false);
+        Transform models = Child("Models", mover).transform;
+        MoverRotation wheel = mover.AddComponent<MoverRotation>();
+        wheel.rotationType = MoverRotation.RotationTypes.FerrisWheel;
+        wheel.loopType = MoverRotation.LoopTypes.PingPong;
+        wheel.rotateToDuration = 1f;
+        wheel.rotateToDegree = 90f;
+        mover.SetActive(true);
+        for (int i = 0; i < 15; i++) Host.Frame();
+        Assert.Equal(45f, models.eulerAngles.z, 0.1f);
+        for (int i = 0; i < 16; i++) Host.Frame();
+        Assert.Equal(0f, models.eulerAngles.y, 0.1f);
+        Assert.InRange(models.eulerAngles.z, 86.9f, 90.1f);
+    }
+
     static GameObject Child(string name, GameObject parent, params Type[] components)
     {
         var go = new GameObject(name, components);

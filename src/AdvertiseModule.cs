@@ -34,7 +34,7 @@ public class AdvertiseModule : SingletonMonoBehaviour<AdvertiseModule>
 
     public void StartModule()
     {
-#if UNITY_IOS
+#if UNITY_IOS && !UNITY_EDITOR
         // The iOS handle is made once, like the Java object below.
         if (objcPtr == IntPtr.Zero)
         {

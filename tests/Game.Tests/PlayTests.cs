@@ -37,6 +37,9 @@ public class PlayTests
             Assert.True(down[i] > 0);
         }
         Assert.NotEqual(down[0], down[1]);
+        // Each pin's update group comes round every few frames, so the counter has every hit pin half a second on.
+        string[] t = new GameProcess().Run(ToStageSelect + Enter(1, true) + Straight + ";wait 0.5;show;wait 16;show").Split("> show");
+        Assert.Equal(Value(t[4], "NumberCounter Panel Numer"), Value(t[3], "NumberCounter Panel Numer"));
     }
 
     [Fact]

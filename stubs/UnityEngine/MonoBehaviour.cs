@@ -18,7 +18,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = this, root = routine };
+            Coroutine c = new Coroutine { owner = this };
             c.stack.Push(routine);
             Engine.Coroutines.Add(c);
             Engine.Step(c);
@@ -30,12 +30,6 @@ namespace UnityEngine
             if (routine != null) routine.done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.Coroutines)
-                if (c.owner == this && c.root == routine) c.done = true;
-        }
-
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
     }
 
@@ -44,7 +38,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int resumeFrame;

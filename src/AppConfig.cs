@@ -42,7 +42,7 @@ public class AppConfig : SingletonMonoBehaviour<AppConfig>
 
     public const string StageScoreKeyPrefix = "StageScore";
     public const string TotalHighScoreKey = "TotalHighScore";
-    const string OpendStageGiftBoxPrefix = "OpendStageGiftBox";
+    const string OpenedStageGiftBoxPrefix = "OpendStageGiftBox";
     const string StagePerfectPrefix = "StagePerfect";
 
     const string GotFigureKeyPrefix = "GotFigureType";
@@ -68,9 +68,9 @@ public class AppConfig : SingletonMonoBehaviour<AppConfig>
     /// Keys use 1-based stage numbers: stage 0 gives "OpendStageGiftBox1". Changing the prefix or
     /// the +1 leaves existing saves unread.
     /// </summary>
-    public static string OpendStageGiftBoxKey(int stage)
+    public static string OpenedStageGiftBoxKey(int stage)
     {
-        return OpendStageGiftBoxPrefix + (stage+1).ToString();
+        return OpenedStageGiftBoxPrefix + (stage+1).ToString();
     }
 
     public static string StagePerfectKey(int stage)

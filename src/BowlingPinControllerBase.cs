@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 public abstract class BowlingPinControllerBase : GimmickControllerBase
 {
-    protected const float Threthold = 0.5f;
+    protected const float Threshold = 0.5f;
 
     protected GameController gameController;
     [System.NonSerialized]
@@ -154,13 +154,13 @@ public abstract class BowlingPinControllerBase : GimmickControllerBase
             return false;
         }
         else if (currentAngleX < firstAngleX
-                 && currentAngleX > firstAngleX - Threthold)
+                 && currentAngleX > firstAngleX - Threshold)
         {
             // しきい値以内の角度なら倒れていないと判断
             return false;
         }
         else if (currentAngleX > firstAngleX
-                 && currentAngleX < firstAngleX + Threthold)
+                 && currentAngleX < firstAngleX + Threshold)
         {
             return false;
         }

@@ -115,10 +115,10 @@ public class CommonFuncs : MonoBehaviour
         float sphereRadius = 0.01f;
         float maxDistance = 200;
         Vector3 rayDir = Vector3.down;
-        float hitDinstance = 0;
+        float hitDistance = 0;
         if (Physics.SphereCast(pos, sphereRadius, rayDir, out hit, maxDistance) == true)
         {
-            hitDinstance = hit.distance;
+            hitDistance = hit.distance;
         }
         else
         {
@@ -132,7 +132,7 @@ public class CommonFuncs : MonoBehaviour
         }
 
         Vector3 pos2 = pos;
-        pos2.y -= hitDinstance;
+        pos2.y -= hitDistance;
         pos2.y -= sphereRadius;  // SphereCheck特有の下がりすぎる問題を回避
         obj.transform.position = pos2;
 

@@ -313,36 +313,36 @@ public class Consts : SingletonMonoBehaviour<Consts> {
 	}
 
 	// たおした時のセーフィクス
-	private const string FellDownSafixJP = "をたおした！";
-	private const string FellDownSafixEn = " Fell Down!";
-	public static string FellDownSafix () {
+	private const string FellDownSuffixJP = "をたおした！";
+	private const string FellDownSuffixEn = " Fell Down!";
+	public static string FellDownSuffix () {
 		if( Application.systemLanguage == SystemLanguage.Japanese) {
-			return FellDownSafixJP;
+			return FellDownSuffixJP;
 		}
-		return FellDownSafixEn;
+		return FellDownSuffixEn;
 	}
 
 	// フィギュアが取れた時のセーフィクス
-	private const string FellDownFigureSafixJP = "を手に入れた！";
-	private const string FellDownFigureSafixEn = " Get!";
-	public static string FellDownFigureSafix () {
+	private const string FellDownFigureSuffixJP = "を手に入れた！";
+	private const string FellDownFigureSuffixEn = " Get!";
+	public static string FellDownFigureSuffix () {
 		if( Application.systemLanguage == SystemLanguage.Japanese) {
-			return FellDownFigureSafixJP;
+			return FellDownFigureSuffixJP;
 		}
-		return FellDownFigureSafixEn;
+		return FellDownFigureSuffixEn;
 	}
 
 	// 赤いピンをたおした
 	public static string RedPinFellDown() {
 		// Joined with no separator; the English suffix carries its own leading space, giving
 		// "RedPin Fell Down!".
-		return RedPin () + FellDownSafix ();
+		return RedPin () + FellDownSuffix ();
 	}
 
 	// フィギュアを手に入れた
 	public static string FigureFellDown( Consts.FigureTypes type ) {
 		// In English this gives, for example, "Apple Get!".
-		return FigureName (type) + FellDownFigureSafix();
+		return FigureName (type) + FellDownFigureSuffix();
 	}
 
 	public static string BallPrefabPath( Consts.BallTypes type ) {

@@ -259,13 +259,13 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
 
     protected string CreateRBandPMLog()
     {
-        return CreateRigidibodyLog() + CreatePhysicMaterialLog();
+        return CreateRigidbodyLog() + CreatePhysicMaterialLog();
     }
 
     /// <summary>
     /// Logs the live asset values, not the row values, so it matches what the game uses.
     /// </summary>
-    protected string CreateRigidibodyLog()
+    protected string CreateRigidbodyLog()
     {
         string log = string.Empty;
         if(rb == null)

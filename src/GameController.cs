@@ -1056,13 +1056,13 @@ public class GameController : StatableMonoBehaviour
 		// A stopped or fallen ball ends the throw only after 5.5 s; at 9.5 s it ends anyway.
 		bool isPossibleToSkipGame = StateTime > OneGameLimitTimeMin;
 		bool isOverLimitTime      = StateTime > OneGameLimitTimeMax;
-		bool isBallStoped         = ballManager.currentBallController.IsStopped();
+		bool isBallStopped         = ballManager.currentBallController.IsStopped();
 		
 		
 		if (isPossibleToSkipGame)
 		{
 			// ボールが停止したが、規定時間以下の場合のみゲーム再設定へ移行する
-			if (isBallStoped)
+			if (isBallStopped)
 			{
 				return true;
 			}
@@ -1106,7 +1106,7 @@ public class GameController : StatableMonoBehaviour
 		{
 			if (stageManager.isGiftBoxesGotAll())
 			{
-				SaveDataManager.SaveStageGiftBoxOpend(currentStage);
+				SaveDataManager.SaveStageGiftBoxOpened(currentStage);
 			}
 			foreach (Consts.FigureTypes type in gotFiguresForSave)
 			{

@@ -127,7 +127,7 @@ public class GameInput : SingletonMonoBehaviour<GameInput> {
 		return ( Phase == GameTouchPhase.Ended);
 	}
 	
-	public static bool IsCenceled() {
+	public static bool IsCanceled() {
 		return (Phase == GameTouchPhase.Canceled);
 	}
 	

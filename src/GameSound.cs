@@ -45,8 +45,8 @@ public class GameSound : SingletonMonoBehaviour<GameSound> {
     /// <summary>
     /// Pin hits alternate between channels 12 and 13 so that two pin sounds can overlap.
     /// </summary>
-    private const int PinChannnelStart = 12;
-    private const int PinChannnelEnd = 13;
+    private const int PinChannelStart = 12;
+    private const int PinChannelEnd = 13;
 
 	public AudioMixerGroup groupSe;		// Inspectorで登録（オーディオミクサのグループ）
 	public AudioMixerGroup groupBgm;	// Inspectorで登録（オーディオミクサのグループ）
@@ -181,15 +181,15 @@ public class GameSound : SingletonMonoBehaviour<GameSound> {
     /// <summary>
     /// Incremented before use, so the first pin hit plays on 13, then 12, 13 and so on.
     /// </summary>
-    private static int CurrentPinChannnel = PinChannnelStart;
+    private static int CurrentPinChannel = PinChannelStart;
     public static bool SeHitPin()
     {
-        CurrentPinChannnel++;
-        if (CurrentPinChannnel > PinChannnelEnd)
+        CurrentPinChannel++;
+        if (CurrentPinChannel > PinChannelEnd)
         {
-            CurrentPinChannnel = PinChannnelStart;
+            CurrentPinChannel = PinChannelStart;
         }
-        return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.hit_pin, CurrentPinChannnel);
+        return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.hit_pin, CurrentPinChannel);
     }
 
     public static bool BgmMain()
@@ -316,14 +316,14 @@ public class GameSound : SingletonMonoBehaviour<GameSound> {
 	}
 	
 	/// <param name="type">ＳＥかＢＧＭか</param>
-	/// <param name="channnel">音を再生させているSourceを返す。Bgmであればchannel値は０固定。ＳＥで指定してあれば、そのチャネルの値のSourceContorolを返す。ＳＥで指定なく、チャネル値もなければ、標準SourceContorolを返す。</param>
-	private AudioSource GetAudioSource(SoundType type, int channnel = -1) {
+	/// <param name="channel">音を再生させているSourceを返す。Bgmであればchannel値は０固定。ＳＥで指定してあれば、そのチャネルの値のSourceContorolを返す。ＳＥで指定なく、チャネル値もなければ、標準SourceContorolを返す。</param>
+	private AudioSource GetAudioSource(SoundType type, int channel = -1) {
 		// For Bgm the channel argument is ignored.
 		if (type == SoundType.Bgm) {
 			return sourceBgm;
 		}
-		else if (channnel >= 0 && channnel < MaxSeChannel) {
-			return sourceSeArray[channnel];
+		else if (channel >= 0 && channel < MaxSeChannel) {
+			return sourceSeArray[channel];
 		}
 		return sourceSeDefault;
 	}

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GiftBoxController : GimmickControllerBase
 {
-    private const float Threthold = 0.5f;
+    private const float Threshold = 0.5f;
 
     // 入手演出用の変数
     private static readonly float Action1Duration = 0.5f;
@@ -154,13 +154,13 @@ public class GiftBoxController : GimmickControllerBase
                 return false;
             }
             else if (currentAngleX < firstAngleX
-             && currentAngleX > firstAngleX - Threthold)
+             && currentAngleX > firstAngleX - Threshold)
             {
                 // しきい値以内の角度なら倒れていないと判断
                 return false;
             }
             else if (currentAngleX > firstAngleX
-            && currentAngleX < firstAngleX + Threthold)
+            && currentAngleX < firstAngleX + Threshold)
             {
                 return false;
             }

@@ -98,7 +98,7 @@ public abstract class GimmickControllerBase : StatableMonoBehaviour
         this.rb.velocity += gim.rb.velocity * 0.1f + v.normalized * 4;
     }
 
-    public void BlowByExplosion(Vector3 bomPos)
+    public void BlowByExplosion(Vector3 bombPos)
     {
         if (useMover || useGroup)
         {

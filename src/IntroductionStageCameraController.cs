@@ -19,7 +19,7 @@ public class IntroductionStageCameraController : MonoBehaviour {
  				"time"	  , duration,
 			  	"easeType", iTween.EaseType.easeInOutSine,
 				"oncomplete"      , "EndMoving",
-               	"oncomplteTarget" , gameObject
+               	"oncompletetarget" , gameObject
 		));
 	}
 

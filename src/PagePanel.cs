@@ -58,7 +58,7 @@ public class PagePanel : StatableMonoBehaviour {
 
 	public void CreateStageButtons() {
 		Sprite[] sprites = Resources.LoadAll<Sprite>("StageSelect/jp/StageSelectSprites");
-		int numStageOpen = SaveDataManager.NumOpendStages();
+		int numStageOpen = SaveDataManager.NumOpenedStages();
 		
 		for(int x = 0 ; x < NumPages ; x++){
 			for(int y = 0 ; y < NumRows ; y++){
@@ -111,9 +111,9 @@ public class PagePanel : StatableMonoBehaviour {
 					}
 
 					//プレゼント
-					bool opend = SaveDataManager.IsStageGiftBoxOpend(i);
+					bool opened = SaveDataManager.IsStageGiftBoxOpened(i);
 					GameObject GiftObj =  imageGroup.transform.FindChild("GiftBox Image").gameObject;
-					GiftObj.SetActive (opend);
+					GiftObj.SetActive (opened);
 					
 					// Perfect stages get a looping four-star sparkle of radius 56.
 					if(stagePerfect){

@@ -22,7 +22,7 @@ public class RankingUtility : SingletonMonoBehaviour<RankingUtility>
 	/// <summary>
 	/// ＵＩ表示で登録リーダーボードに送信したデータを見ることができる。
 	/// </summary>
-	public static void ShowLeaderboaredUI()
+	public static void ShowLeaderboardUI()
 	{
 		//表示が反映されないことがあるので注意。反映されるのに時間がかかるだけかも。
 		//アカウントに誤りがあってもログインできるが、テストアカウントの欄に登録してないと自分のアカウントのランキングに反映されない模様。

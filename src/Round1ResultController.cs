@@ -59,7 +59,7 @@ public class Round1ResultController : StatableMonoBehaviour {
 	}
 
 	GameObject round1ReportedScoreWindow;
-	GameObject round1ReporteErrorWindow;
+	GameObject round1ReportErrorWindow;
 
 	/// <summary>
 	/// Registered as the result-scene callback on Round1Controller; true shows the success window,
@@ -84,12 +84,12 @@ public class Round1ResultController : StatableMonoBehaviour {
 	}
 
 	public void ShowRound1ReportErrorWindow() {
-		round1ReporteErrorWindow.GetComponent<PopupUI>().Show();
+		round1ReportErrorWindow.GetComponent<PopupUI>().Show();
 		State = States.ShowFailWindow;
 		
 	}
 	public void HideRound1ReportErrorWindow() {
-		round1ReporteErrorWindow.GetComponent<PopupUI>().Hide();
+		round1ReportErrorWindow.GetComponent<PopupUI>().Hide();
 	}
 	
 	protected void Start() {
@@ -121,8 +121,8 @@ public class Round1ResultController : StatableMonoBehaviour {
 		round1ReportedScoreWindow.SetActive(false);
 		// The child name ends with a space and must match the scene object exactly or FindChild
 		// returns null.
-		round1ReporteErrorWindow = canvasAreaObj.transform.FindChild("R1ReportErrorWindow ").gameObject;
-		round1ReporteErrorWindow.SetActive(false);
+		round1ReportErrorWindow = canvasAreaObj.transform.FindChild("R1ReportErrorWindow ").gameObject;
+		round1ReportErrorWindow.SetActive(false);
 		
 		Round1Controller.Instance.SetResultSceneCallback(ShowWindow);
 	}

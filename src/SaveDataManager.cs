@@ -27,7 +27,7 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
         SaveInt(StageScoreKey(stage), 0);
     }
 
-    public static bool IsOpendStage(int stage)
+    public static bool IsOpenedStage(int stage)
     {
         return PlayerPrefs.HasKey(StageScoreKey(stage));
     }
@@ -37,22 +37,22 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
         return LoadStageHighScore(stage) > 0;
     }
 
-    public static int NumOpendStages()
+    public static int NumOpenedStages()
     {
         int num = 0;
         for (int i = 0; i < AppConfig.NumStage; i++)
         {
-            if (IsOpendStage(i)) num++;
+            if (IsOpenedStage(i)) num++;
         }
         return num;
     }
 
-    public static int NumOpendButNotClearedStages()
+    public static int NumOpenedButNotClearedStages()
     {
         int num = 0;
         for (int i = 0; i < AppConfig.NumStage; i++)
         {
-            if (IsOpendStage(i) && !IsClearedStage(i)) num++;
+            if (IsOpenedStage(i) && !IsClearedStage(i)) num++;
         }
         return num;
     }
@@ -87,14 +87,14 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
         SaveInt(AppConfig.StagePerfectKey(stage), 1);
     }
 
-    public static bool IsStageGiftBoxOpend(int stage)
+    public static bool IsStageGiftBoxOpened(int stage)
     {
-        return LoadFlag(AppConfig.OpendStageGiftBoxKey(stage));
+        return LoadFlag(AppConfig.OpenedStageGiftBoxKey(stage));
     }
 
-    public static void SaveStageGiftBoxOpend(int stage)
+    public static void SaveStageGiftBoxOpened(int stage)
     {
-        SaveInt(AppConfig.OpendStageGiftBoxKey(stage), 1);
+        SaveInt(AppConfig.OpenedStageGiftBoxKey(stage), 1);
     }
 
     public static bool IsGotFigure(Consts.FigureTypes type)

@@ -46,16 +46,16 @@ public class StageSelectController : StatableMonoBehaviour {
 	void OpenStage(){
 		/// とりあえず最初の１０ステージは開ける
 		for(int i = 0 ; i < 10 ; i++){
-			if(!SaveDataManager.IsOpendStage( i )){
+			if(!SaveDataManager.IsOpenedStage( i )){
 				SaveDataManager.OpenStageWithScoreZero(i);
 			}
 		}
 		/// 現状の開いたステージから５つよけいに開けるかどうか
-		int numOpenedStages = SaveDataManager.NumOpendStages();
-		int numOpendButNotClearedStages = SaveDataManager.NumOpendButNotClearedStages();
+		int numOpenedStages = SaveDataManager.NumOpenedStages();
+		int numOpenedButNotClearedStages = SaveDataManager.NumOpenedButNotClearedStages();
 		// Five more stages open only when at most five opened stages remain uncleared and the
 		// total stays within 40; the popup then announces it.
-		if(numOpendButNotClearedStages <= 5 && (numOpenedStages+5) <= 40){
+		if(numOpenedButNotClearedStages <= 5 && (numOpenedStages+5) <= 40){
 			needShowDialog = true;
 			for(int i = numOpenedStages ; i < numOpenedStages+5 ; i++){
 				SaveDataManager.OpenStageWithScoreZero(i);

@@ -126,7 +126,7 @@ public class TitleController : StatableMonoBehaviour {
 		GameSound.SeOk();
 		// ここでUnsignで入っている人にもあとからランキング入りを実現するため、再度ログイン。
 		RankingUtility.Login();
-		RankingUtility.ShowLeaderboaredUI();
+		RankingUtility.ShowLeaderboardUI();
 	}
 	
 	public void OnHowToButtonClicked() {

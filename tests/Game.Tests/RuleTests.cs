@@ -20,11 +20,11 @@ public class RuleTests
         SaveDataManager.SaveStageHighScore(1, 120);
         Assert.Equal(0, PlayerPrefs.GetInt("StageScore1", -1));
         Assert.Equal(120, PlayerPrefs.GetInt("StageScore2"));
-        Assert.True(SaveDataManager.IsOpendStage(0) && SaveDataManager.IsOpendStage(1) && !SaveDataManager.IsOpendStage(2));
+        Assert.True(SaveDataManager.IsOpenedStage(0) && SaveDataManager.IsOpenedStage(1) && !SaveDataManager.IsOpenedStage(2));
         Assert.False(SaveDataManager.IsClearedStage(0));
         Assert.True(SaveDataManager.IsClearedStage(1));
-        Assert.Equal(2, SaveDataManager.NumOpendStages());
-        Assert.Equal(1, SaveDataManager.NumOpendButNotClearedStages());
+        Assert.Equal(2, SaveDataManager.NumOpenedStages());
+        Assert.Equal(1, SaveDataManager.NumOpenedButNotClearedStages());
     }
 
     [Fact]

@@ -25,10 +25,10 @@ public class AdvertiseController:SingletonMonoBehaviour<AdvertiseController>
         // loaded again.
         if (module)
             return;
-        var p = Resources.Load("Advertise/AdvertiseModule") as GameObject;
-        var p2 = Instantiate(p);
-        p2.name = "AdvertiseModule";
-        module = p2.GetComponent<AdvertiseModule>();
+        var prefab = Resources.Load("Advertise/AdvertiseModule") as GameObject;
+        var go = Instantiate(prefab);
+        go.name = "AdvertiseModule";
+        module = go.GetComponent<AdvertiseModule>();
         module.StartModule();
     }
 
@@ -61,10 +61,10 @@ public class AdvertiseController:SingletonMonoBehaviour<AdvertiseController>
     {
         if (adfurikun)
             return;
-        var p = Resources.Load("Advertise/AdfurikunUtility") as GameObject;
-        var p2 = Instantiate(p);
-        p2.name = "AdfurikunUtility";
-        adfurikun = p2.GetComponent<AdfurikunUtility>();
+        var prefab = Resources.Load("Advertise/AdfurikunUtility") as GameObject;
+        var go = Instantiate(prefab);
+        go.name = "AdfurikunUtility";
+        adfurikun = go.GetComponent<AdfurikunUtility>();
     }
 
     public void ShowAdfurikunIntersAd()

@@ -49,12 +49,12 @@ public class AdvertiseModule : SingletonMonoBehaviour<AdvertiseModule>
             {
                 // The using blocks release the temporary Java references once the instance has
                 // been fetched.
-                using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-                using (AndroidJavaObject ja = up.GetStatic<AndroidJavaObject>("currentActivity"))
-                using (AndroidJavaObject appContext = ja.Call<AndroidJavaObject>("getApplicationContext"))
-                using (AndroidJavaClass hj = new AndroidJavaClass("com.meldalor.unity.AdvertiseModule_"))
+                using (AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject appContext = currentActivity.Call<AndroidJavaObject>("getApplicationContext"))
+                using (AndroidJavaClass adModuleClass = new AndroidJavaClass("com.meldalor.unity.AdvertiseModule_"))
                 {
-                    module = hj.CallStatic<AndroidJavaObject>("getInstance_", appContext);
+                    module = adModuleClass.CallStatic<AndroidJavaObject>("getInstance_", appContext);
                 }
             }
         }
@@ -62,8 +62,7 @@ public class AdvertiseModule : SingletonMonoBehaviour<AdvertiseModule>
         {
             // The error is logged, not rethrown, so module stays null and every show call becomes
             // a no-op.
-            string msg = ae.Message;
-            Debug.LogError(msg);
+            Debug.LogError(ae.Message);
         }
     }
 

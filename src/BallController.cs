@@ -150,16 +150,14 @@ public class BallController : StatableMonoBehaviour {
     /// counting as stopped.
     /// </summary>
     public bool IsWeak() {
-        const float velocityThreshold = 3f;
-        if (rb.velocity.magnitude < velocityThreshold) {
+        if (rb.velocity.magnitude < GameController.BallWeakDetectMagnitude) {
             return true;
         }
         return false;
     }
 
     public bool IsStopped() {
-        const float velocityThreshold = 2.0f;
-        if (rb.velocity.magnitude < velocityThreshold) {
+        if (rb.velocity.magnitude < GameController.BallStopDetectMagnitude) {
             return true;
         }
         return false;
@@ -301,9 +299,9 @@ public class BallController : StatableMonoBehaviour {
         Ray ray = camera.ScreenPointToRay(touchEndPosition);
         CommonRaycast myRaycast = new CommonRaycast();
         //比較元となるy軸を取得している。
-        float distanceInitBall = transform.parent.transform.position.y;
+        float floorHeight = transform.parent.transform.position.y;
         //床との衝突を判定している
-        bool isHit = myRaycast.CheckHitFloor(distanceInitBall, ray);
+        bool isHit = myRaycast.CheckHitFloor(floorHeight, ray);
         if (isHit) {
 			//カメラからのレイと床との衝突判定で、交点が取れた場合
             movingTargetVec3 = myRaycast.intersectPosition;
@@ -322,19 +320,19 @@ public class BallController : StatableMonoBehaviour {
         Camera camera = gameController.cameraManager.currentCamera;
         Vector2 firstPoint = touchStartPosition;
         Vector2 secondPoint = touchEndPosition;
-        Vector3 ScreenPos1 = transform.position;
-        ScreenPos1.z += 100f;
-        Vector3 ballScreenPos = camera.WorldToScreenPoint(ScreenPos1);
+        Vector3 farPoint = transform.position;
+        farPoint.z += 100f;
+        Vector3 farScreenPos = camera.WorldToScreenPoint(farPoint);
         //ボールの奥の地点のスクリーン座標からyの値を取る。
-        float y = ballScreenPos.y;
+        float y = farScreenPos.y;
         //start地点の画面座標(firstPoint)とend地点の画面座標(secondPoint)を通る直線上の画面座標のx値を算出する。
         float x = CommonFuncs.GetXFromTwoPointAndY(firstPoint, secondPoint, y);
         Vector2 neoEndTouchPos = new Vector2(x, y);
         Ray ray = camera.ScreenPointToRay(neoEndTouchPos);
         //カメラ座標から最大探索距離までの間に、地面と衝突しているかどうかを判定している
         CommonRaycast myRaycast = new CommonRaycast();
-        float distanceInitBall = transform.parent.transform.position.y;
-        bool isHit = myRaycast.CheckHitFloor(distanceInitBall, ray);
+        float floorHeight = transform.parent.transform.position.y;
+        bool isHit = myRaycast.CheckHitFloor(floorHeight, ray);
         if (isHit) {
             movingTargetVec3 = myRaycast.intersectPosition;
         } else {
@@ -363,17 +361,16 @@ public class BallController : StatableMonoBehaviour {
         //指を離した時のスクリーン上の座標と、カメラを基点としたレイキャストから算出する。
         CalcThrowDirection();
         //速度制限から力を算出する。
-        float swipeMagnitude1 = Mathf.Max(touchSpeedLast.magnitude, MinSwipeMagnitude);
-        float swipeMagnitude = Mathf.Min(swipeMagnitude1, MaxSwipeMagnitude);
+        float swipeMagnitude = Mathf.Min(Mathf.Max(touchSpeedLast.magnitude, MinSwipeMagnitude), MaxSwipeMagnitude);
 
-        float magRatio = ((float)swipeMagnitude - MinSwipeMagnitude) / (MaxSwipeMagnitude - MinSwipeMagnitude);
+        float magRatio = (swipeMagnitude - MinSwipeMagnitude) / (MaxSwipeMagnitude - MinSwipeMagnitude);
 
 		//振りの長さから力を決定している
-        float magClamped = MinImpulse + (MaxImpulse - MinImpulse) * magRatio;
+        float impulse = MinImpulse + (MaxImpulse - MinImpulse) * magRatio;
 
 		//ボールを飛ばす方向と力を算出し、加える
-        Vector3 force1 = new Vector3(throwDirection.x * magClamped, 0f, Mathf.Abs(throwDirection.z * magClamped));
-        rb.AddForce(force1, ForceMode.Impulse);
+        Vector3 force = new Vector3(throwDirection.x * impulse, 0f, Mathf.Abs(throwDirection.z * impulse));
+        rb.AddForce(force, ForceMode.Impulse);
     }
 
 	/// <summary>
@@ -382,7 +379,7 @@ public class BallController : StatableMonoBehaviour {
     private void LimitVelocity() {
 		//currentBallが着地したと判定するために必要。
 		//地表からの距離が閾値以内だったら着地したと判定する。
-        float halfScaleY = 0f;
+        float heightAboveGround = 0f;
         float jumpJudgeHeight = JumpJudgeHeightPolyhedron;
 
 		//ボールが着地しているかどうかを判定している
@@ -393,13 +390,13 @@ public class BallController : StatableMonoBehaviour {
         // The sphere-cast radius is always the polyhedron threshold (0.1), while the landing
         // height below depends on the ball type; no hit within 200 units counts as airborne.
         if (Physics.SphereCast(transform.position, jumpJudgeHeight, down, out ray_hit_info, 200)) {
-            halfScaleY = (ray_hit_info.distance - radius / 2.0f);
+            heightAboveGround = (ray_hit_info.distance - radius / 2.0f);
             float height = JumpJudgeHeight;
             if (ballType == Consts.BallTypes.Polyhedron) {
                 height = JumpJudgeHeightPolyhedron;
             }
 
-            if (halfScaleY > height) {
+            if (heightAboveGround > height) {
 				//currentBallが着地していない時、空を飛んでいる時は、重力のみを与えれば良い。
                 LimitVelocityY();
                 AddGravity();

@@ -40,8 +40,8 @@ public class BallExplosive : MonoBehaviour {
 
         gameController = GameController.Instance;
 
-        GameObject t = gameController.uiManager.CreateNameText(transform);
-        targetNameText = t.GetComponent<TargetNameText>();
+        GameObject nameTextObject = gameController.uiManager.CreateNameText(transform);
+        targetNameText = nameTextObject.GetComponent<TargetNameText>();
         targetNameText.target = transform;
         targetNameText.Height = 0.2f;
         text = targetNameText.GetComponent<UnityEngine.UI.Text>();

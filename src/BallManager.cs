@@ -47,8 +47,7 @@ public class BallManager : MonoBehaviour {
     }
 
     void InitBall() {
-        GameObject newBall = ballQueue.Dequeue();
-        currentBall = newBall;
+        currentBall = ballQueue.Dequeue();
         currentBall.SetActive(true);
         currentBallController = currentBall.GetComponent<BallController>();
 

@@ -44,9 +44,9 @@ public class BumperController : GimmickControllerBase
         {
             // Ratio of target to current speed, used to scale spin to match. A ball at 5 gets a
             // factor of 4.
-            float beforeMagnitude = BumperMinMagnitude / rb.velocity.magnitude;
+            float speedRatio = BumperMinMagnitude / rb.velocity.magnitude;
             rb.velocity = rb.velocity.normalized * BumperMinMagnitude;
-            rb.angularVelocity *= beforeMagnitude;
+            rb.angularVelocity *= speedRatio;
         }
     }
 

@@ -20,9 +20,7 @@ public class CommonRaycast
         Plane plane = ComputePlane(new Vector3(0, floorHeight, 1), new Vector3(1, floorHeight, 0), new Vector3(0, floorHeight, 0));
 
         // The ray is treated as a 10000-unit segment, so planes farther away count as a miss.
-        bool isHit = IntersectSegmentPlane(ray.origin, ray.GetPoint(10000), plane);
-
-        return isHit;
+        return IntersectSegmentPlane(ray.origin, ray.GetPoint(10000), plane);
     }
 
     /// <summary>
@@ -37,9 +35,7 @@ public class CommonRaycast
         // 3点を指定して平面を求める
         Plane plane = ComputePlane(new Vector3(0, 1, wallZ), new Vector3(1, 0, wallZ), new Vector3(0, 0, wallZ));
 
-        bool isHit = IntersectSegmentPlane(ray.origin, ray.GetPoint(10000), plane);
-
-        return isHit;
+        return IntersectSegmentPlane(ray.origin, ray.GetPoint(10000), plane);
     }
 
     class Plane

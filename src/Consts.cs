@@ -349,13 +349,11 @@ public class Consts : SingletonMonoBehaviour<Consts> {
 		string name = BallPrefabNames [type];
 		// Resources-relative path such as Balls/BallHeavy; the physic material shares the prefab's
 		// name under physic/.
-		string path = "Balls/" + name;
-		return path;
+		return "Balls/" + name;
 	}
 	public static string BallPhysicMaterialPath( Consts.BallTypes type ) {
 		string name = BallPrefabNames [type];
-		string path = "physic/" + name;
-		return path;
+		return "physic/" + name;
 	}
 
 	// 高い視点カメラのボール

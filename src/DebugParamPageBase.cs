@@ -253,8 +253,7 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
     protected string CreateOneLog(string contentKey)
     {
         float val = contentDict[contentKey].Value;
-        string str = contentKey + " : " + val.ToString() + "\n";
-        return str;
+        return contentKey + " : " + val.ToString() + "\n";
     }
 
     protected string CreateRBandPMLog()

@@ -34,12 +34,12 @@ public class EffectStarsController : MonoBehaviour
 			Star star = go.AddComponent<Star>();
 			
 			// Each star lives between 80% and 100% of lifeTime, e.g. 0.8 to 1.0 s for lifeTime 1.
-			double time = lifeTime * 0.8f + lifeTime * 0.2f * Random.value;
+			float time = lifeTime * 0.8f + lifeTime * 0.2f * Random.value;
 			// Each star travels between 70% and 100% of radius, e.g. 315 to 450 for radius 450.
-			double distance = radius * 0.7f + radius * 0.3f * Random.value;
+			float distance = radius * 0.7f + radius * 0.3f * Random.value;
 			float degree = 360f * Random.value;
 			
-			star.ManualInitAndStart((float)time, (float)distance, degree);
+			star.ManualInitAndStart(time, distance, degree);
 		}
 		
 		// Waits 2 s past the longest star life so every star has removed itself before the

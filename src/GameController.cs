@@ -1209,12 +1209,12 @@ public class GameController : StatableMonoBehaviour
 
 	void MakeRound1ResultData ()
 	{
-		Round1ResultController.ResultData resultData = new Round1ResultController.ResultData();
-		resultData.GameClear();
+		Round1ResultController.ResultData round1ResultData = new Round1ResultController.ResultData();
+		round1ResultData.GameClear();
 
-		resultData.score = round1ScoreAll;
+		round1ResultData.score = round1ScoreAll;
 
-		Round1ResultController.resultData = resultData;
+		Round1ResultController.resultData = round1ResultData;
 	}
 	
 	public void OnGiveUpButtonClicked ()

@@ -181,8 +181,8 @@ public class GameInput : SingletonMonoBehaviour<GameInput> {
 	/// each side. For 1080x1920 the band is 0. Screens narrower than 9:16 give a negative band.
 	/// </summary>
 	private void CalcSideBlackWidth() {
-		float tmp = Screen.height / 16f;
-		float calcWidth = tmp * 9;			// 計算上の幅を求める
+		float heightUnit = Screen.height / 16f;
+		float calcWidth = heightUnit * 9;			// 計算上の幅を求める
 		blackBandSize = (Screen.width - calcWidth) / 2;		// 画面の幅-計算上のサイズを求める、それを２分の１して、片方のサイズにする
 	}
 

@@ -65,8 +65,8 @@ public class GiftBoxController : GimmickControllerBase
     {
         base.Start();
 
-        var gameObject = GameObject.Find("GameController");
-        gameController = gameObject.GetComponent<GameController>();
+        var gameControllerObj = GameObject.Find("GameController");
+        gameController = gameControllerObj.GetComponent<GameController>();
         effectRotation = new Vector3(-90, 0, 0);
     }
 

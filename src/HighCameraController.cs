@@ -165,10 +165,10 @@ public class HighCameraController : MonoBehaviour {
 			    break;
 		    case MoveToTargetTypes.BallTmpCurve:
                 //カメラ現在の座標から、ボールの座標まで直線で結ぶ処理
-                //1/4 , 2/4, 3/4, ballPosition0にカメラ座標を移動させる
-                Vector3 ballPosition0 = (ball.transform.position - transform.position).normalized;
-                float distance0 = Vector3.Distance(transform.position, ball.transform.position);
-                Vector3 ballPositionBase = transform.position + ballPosition0 * distance0;
+                //1/4 , 2/4, 3/4, ballPositionBaseにカメラ座標を移動させる
+                Vector3 headingToBall = (ball.transform.position - transform.position).normalized;
+                float distanceToBall = Vector3.Distance(transform.position, ball.transform.position);
+                Vector3 ballPositionBase = transform.position + headingToBall * distanceToBall;
                 //カメラが地表に埋もれてしまいそうな時は、カメラがめり込まないような処理
                 if (ballPositionBase.y < 0f) {
                     ballPositionBase.y = 0f;

@@ -37,11 +37,11 @@ public class HowToController : StatableMonoBehaviour {
 				break;
 			case States.Idle:
 				if (GameInput.IsBegan()) {
-					string stage = backToTitle ? 
+					string sceneName = backToTitle ? 
 						"Title" : "Game";
 					// The state advances only if the fade actually began; otherwise the tap is
 					// retried.
-					if (SceneFade.LoadLevel(stage, 0.5f)) {
+					if (SceneFade.LoadLevel(sceneName, 0.5f)) {
 						State = (int)States.FadeOut;
 					}
 				}

@@ -25,14 +25,14 @@ public class MessagePanelController : StatableMonoBehaviour {
 		messageText.text = message;
 		messageTextObj.transform.SetParent(gameObject.transform, false);
 		// new message's position.
-		Vector3 maxVec3 = Vector3.zero;
+		Vector3 lowestPosition = Vector3.zero;
 		foreach (Transform child in gameObject.transform) {
 			Vector3 vec = child.transform.localPosition;
-			if (vec.y < maxVec3.y) {
-				maxVec3 = vec;
+			if (vec.y < lowestPosition.y) {
+				lowestPosition = vec;
 			}
 		}
-		Vector3 newPosition = maxVec3 ;
+		Vector3 newPosition = lowestPosition ;
 		// The first message starts at y 0 even if an older one sits higher.
 		if (newPosition.y > 0) {
 			newPosition.y = 0;

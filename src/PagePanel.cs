@@ -60,12 +60,12 @@ public class PagePanel : StatableMonoBehaviour {
 		Sprite[] sprites = Resources.LoadAll<Sprite>("StageSelect/jp/StageSelectSprites");
 		int numStageOpen = SaveDataManager.NumOpenedStages();
 		
-		for(int x = 0 ; x < NumPages ; x++){
-			for(int y = 0 ; y < NumRows ; y++){
-				for(int z = 0 ; z < NumColumns ; z++){
+		for(int page = 0 ; page < NumPages ; page++){
+			for(int row = 0 ; row < NumRows ; row++){
+				for(int col = 0 ; col < NumColumns ; col++){
 					// Flat stage index: page times 20 plus row times 5 plus column; captured per
 					// iteration for the click listener.
-					int i = x*NumRows*NumColumns + y*NumColumns + z;
+					int i = page*NumRows*NumColumns + row*NumColumns + col;
 					GameObject obj = GameObject.Instantiate(prefabStageButton) as GameObject;
 					obj.transform.SetParent(this.transform, false);
 					
@@ -78,8 +78,8 @@ public class PagePanel : StatableMonoBehaviour {
 					Vector2 size = obj.GetComponent<RectTransform>().sizeDelta;
 					// Columns are 116 apart from a 36 margin, and each page is shifted 640 to the
 					// right.
-					float posX = (size.x *0.5f) + 36 + (58*z)*2 + (x*640);
-					float posY = (840 - (168*y)) - (size.y*0.5f);
+					float posX = (size.x *0.5f) + 36 + (58*col)*2 + (page*640);
+					float posY = (840 - (168*row)) - (size.y*0.5f);
 					obj.transform.localPosition = new Vector2(posX,posY);
 					
 					// Locked stages keep the prefab image and cannot be clicked.

@@ -37,9 +37,9 @@ public class ResultController : StatableMonoBehaviour {
 
 		public bool IsPerfect() {
 			// Perfect needs every pin down and a cleared stage.
-			bool ret = currentStageAllPinsDown >= currentStageAllPinsMax;
+			bool allPinsDown = currentStageAllPinsDown >= currentStageAllPinsMax;
 			bool isGameClear = IsGameClear();
-			return ret && isGameClear;
+			return allPinsDown && isGameClear;
 		}
 	}
 

@@ -38,8 +38,7 @@ public class Round1Controller : SingletonMonoBehaviour<Round1Controller> {
 	/// </summary>
 	private Round1Concurrent CreateConcurrent()
 	{
-		Round1Concurrent concurrent = gameObject.AddComponent<Round1Concurrent>();
-		return concurrent;
+		return gameObject.AddComponent<Round1Concurrent>();
 	}
 
 	// タイトルシーンのコールバック関数.

@@ -156,8 +156,7 @@ public class Round1ResultController : StatableMonoBehaviour {
 			newRecordText.SetActive(false);
 		}
 		
-		int score = stageScore;
-		scoreValueText.GetComponent<Text>().text = score.ToString();
+		scoreValueText.GetComponent<Text>().text = stageScore.ToString();
 	}
 	
 	protected void LateUpdate() {

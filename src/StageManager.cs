@@ -29,8 +29,6 @@ public class StageManager : MonoBehaviour {
 	GameObject balls;
 	GameObject dynamicObjects;
 
-	static Dictionary<string, int> km;
-
 	/// <summary>
 	/// Created lazily under "StageRoot" and cleared in OnDestroy, so a new stage builds a fresh
 	/// one.
@@ -171,8 +169,8 @@ public class StageManager : MonoBehaviour {
 	public void ResetAreaTriggers() {
 		// Every child of AreaTriggers must carry an AreaTriggerBase component.
 		foreach (Transform child in areaTriggers.transform) {
-			AreaTriggerBase ata = child.gameObject.GetComponent<AreaTriggerBase>();
-			ata.Reset();
+			AreaTriggerBase areaTrigger = child.gameObject.GetComponent<AreaTriggerBase>();
+			areaTrigger.Reset();
 		}
 	}
 

@@ -12,10 +12,9 @@ public class AppManager : SingletonMonoBehaviour<AppManager>
     {
         // Creates the resident manager from Resources at startup.
         Instantiate(Resources.Load("Common/AppManager"));
-        // vSync is turned off so that targetFrameRate takes effect. The 30 here matches
-        // AppConfig.FrameRate.
+        // vSync is turned off so that targetFrameRate takes effect.
         QualitySettings.vSyncCount = 0;   //垂直同期を無効に
-        Application.targetFrameRate = 30;
+        Application.targetFrameRate = AppConfig.FrameRate;
     }
 
     override protected void Awake()
@@ -36,7 +35,7 @@ public class AppManager : SingletonMonoBehaviour<AppManager>
         this.gameObject.AddComponent<NewsReader>();
         
         var obj = (GameObject)Resources.Load("Common/GameSound");
-        var gameSound = (GameObject)Instantiate(obj);
+        var gameSound = Instantiate(obj);
         gameSound.transform.SetParent(this.transform, false);
 
         // Additive loading keeps the current scene loaded alongside it.

@@ -60,7 +60,7 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
     protected void CreateText(string title)
     {
         NextLine();
-        GameObject text = Object.Instantiate(textPrefab) as GameObject;
+        GameObject text = Object.Instantiate(textPrefab);
         text.transform.SetParent(transform, false);
         Vector3 pos = text.transform.localPosition;
         pos.y = nextLineY;
@@ -75,7 +75,7 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
     protected void CreateContent(string key, string title, float startValue, float min, float max, int digit, float unit, DebugParamContent.Delegate dg = null)
     {
         NextLine();
-        GameObject content = Object.Instantiate(contentPrefab) as GameObject;
+        GameObject content = Object.Instantiate(contentPrefab);
         var dpc = content.GetComponent<DebugParamContent>();
         contents.Add(dpc);
         dpc.transform.SetParent(transform, false);

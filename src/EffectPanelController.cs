@@ -45,7 +45,7 @@ public class EffectPanelController : MonoBehaviour {
 
 	//  エフェクトの作成
 	private GameObject CreateEffect( GameObject prefab ) {
-		GameObject go = GameObject.Instantiate (prefab) as GameObject;
+		GameObject go = GameObject.Instantiate (prefab);
 
 		// false keeps the prefab's local layout instead of its world position, so the effect lands
 		// where the prefab places it inside this panel.

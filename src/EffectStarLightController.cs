@@ -28,7 +28,7 @@ public class EffectStarLightController : MonoBehaviour {
 		this.loop = loop;
 		
 		for(int i = 0; i < starNum; i++){
-			GameObject obj = GameObject.Instantiate(starLightImagePrefab) as GameObject;
+			GameObject obj = GameObject.Instantiate(starLightImagePrefab);
 			obj.transform.SetParent(gameObject.transform, false);
 			
 			EffectStarLightImageController e = obj.AddComponent<EffectStarLightImageController>();

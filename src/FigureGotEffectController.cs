@@ -137,12 +137,12 @@ public class FigureGotEffectController : StatableMonoBehaviour
 		figureParent.transform.SetParent(transform, false);
 		
 		// 10は宝箱のレイヤー
-		figureParent.layer = 10;
+		figureParent.layer = (int)Consts.Layer.FrontObj;
 		
 		string effectPath = "Figures/" + Consts.FigurePrefabName(type);
 		GameObject effectPrefab = (GameObject)Resources.Load(effectPath);
-		GameObject effectGo = (GameObject)Instantiate(effectPrefab);
-		effectGo.layer = 10;
+		GameObject effectGo = Instantiate(effectPrefab);
+		effectGo.layer = (int)Consts.Layer.FrontObj;
 		effectGo.transform.SetParent(figureParent.transform, false);
 		
 		// ボールの位置から少し上げて画面下方向に配置

@@ -813,7 +813,7 @@ public class GameController : StatableMonoBehaviour
 			
 		case 1:
 			PhaseTime += Time.deltaTime;
-			if (PhaseTime > 2)
+			if (PhaseTime > EffectPerfectController.TotalDuration)
 			{
 				Phase = 2;
 			}
@@ -891,7 +891,7 @@ public class GameController : StatableMonoBehaviour
 			
 		case 1:
 			PhaseTime += Time.deltaTime;
-			if (PhaseTime > 2)
+			if (PhaseTime > EffectPerfectController.TotalDuration)
 			{
 				Phase = 2;
 			}

@@ -56,7 +56,7 @@ public class GiftBoxController : GimmickControllerBase
         var FigurePrefab = Resources.Load(FigurePath) as GameObject;
         // The figure is created hidden inside the box at one tenth scale and grows to full size
         // when revealed.
-        figure = Instantiate(FigurePrefab) as GameObject;
+        figure = Instantiate(FigurePrefab);
         figure.transform.SetParent(this.transform, false);
         figure.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
     }

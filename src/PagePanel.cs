@@ -37,7 +37,7 @@ public class PagePanel : StatableMonoBehaviour {
 	void Awake() {
 		// PagePanelWidth の致示
 		rt = GetComponent<RectTransform>();
-		rt.sizeDelta = new Vector2(PagePanelWidth,1136);
+		rt.sizeDelta = new Vector2(PagePanelWidth,AppConfig.UIHeight);
 		
 		// Opens on the page of the last chosen stage: 20 stages per page, so stage 25 gives page
 		// 1.
@@ -66,7 +66,7 @@ public class PagePanel : StatableMonoBehaviour {
 					// Flat stage index: page times 20 plus row times 5 plus column; captured per
 					// iteration for the click listener.
 					int i = page*NumRows*NumColumns + row*NumColumns + col;
-					GameObject obj = GameObject.Instantiate(prefabStageButton) as GameObject;
+					GameObject obj = GameObject.Instantiate(prefabStageButton);
 					obj.transform.SetParent(this.transform, false);
 					
 					Button button = obj.GetComponent<Button>();
@@ -78,7 +78,7 @@ public class PagePanel : StatableMonoBehaviour {
 					Vector2 size = obj.GetComponent<RectTransform>().sizeDelta;
 					// Columns are 116 apart from a 36 margin, and each page is shifted 640 to the
 					// right.
-					float posX = (size.x *0.5f) + 36 + (58*col)*2 + (page*640);
+					float posX = (size.x *0.5f) + 36 + (58*col)*2 + (page*AppConfig.UIWidth);
 					float posY = (840 - (168*row)) - (size.y*0.5f);
 					obj.transform.localPosition = new Vector2(posX,posY);
 					
@@ -117,7 +117,7 @@ public class PagePanel : StatableMonoBehaviour {
 					
 					// Perfect stages get a looping four-star sparkle of radius 56.
 					if(stagePerfect){
-						GameObject objLight = GameObject.Instantiate(effectStarLightPrefab) as GameObject;
+						GameObject objLight = GameObject.Instantiate(effectStarLightPrefab);
 						objLight.transform.SetParent(obj.transform, false);
 						EffectStarLightController star = objLight.GetComponent<EffectStarLightController>();
 						star.ManualInitAndStart(4,56,0.5f);
@@ -158,7 +158,7 @@ public class PagePanel : StatableMonoBehaviour {
 	}
 
 	void UpdatePageIndex() {
-		float startSnapPosition = -(currentPage*640);
+		float startSnapPosition = -(currentPage*AppConfig.UIWidth);
 		
 		float currentPagePosi = rt.anchoredPosition.x;
 		// A 300 unit bias in the drag direction means a partial drag flips the page before the
@@ -170,12 +170,12 @@ public class PagePanel : StatableMonoBehaviour {
 	
 		float posX = rt.anchoredPosition.x + touchPadding;
 		// Page is the rounded offset over 640, clamped to the two pages.
-		int newPage =  Mathf.RoundToInt((-posX)  / 640);
+		int newPage =  Mathf.RoundToInt((-posX)  / AppConfig.UIWidth);
 		currentPage = Mathf.Clamp(newPage, 0, 1);
 	}
 
 	Vector2 GetSnapPosition() {
-		return new Vector2(-(currentPage*640), rt.anchoredPosition.y);
+		return new Vector2(-(currentPage*AppConfig.UIWidth), rt.anchoredPosition.y);
 	}
 
 	void UpdatePageButtons(bool noWait = false) {

@@ -85,7 +85,7 @@ public class RankingUtility : SingletonMonoBehaviour<RankingUtility>
 		int highScore = SaveDataManager.LoadTotalHighScore();
 		// A score of zero or below counts as no saved score, so nothing is sent.
 		if(highScore>0) {
-			ReportScore("YOUR_LEADERBOARD_ID", highScore);
+			ReportScore(AppConfig.HighScoreLeaderBoardID, highScore);
 		}
 	}
 	

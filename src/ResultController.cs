@@ -101,7 +101,7 @@ public class ResultController : StatableMonoBehaviour {
 		int highScore = SaveDataManager.LoadTotalHighScore();
 		totalScore = 0;
 		// sum all stages high score.
-		for (int i=0; i<40; i++) {
+		for (int i=0; i<AppConfig.NumStage; i++) {
 			int stageHighScore = SaveDataManager.LoadStageHighScore(i);
 			if (stageHighScore > 0) {
 				totalScore += stageHighScore;
@@ -114,7 +114,7 @@ public class ResultController : StatableMonoBehaviour {
 			SaveDataManager.SaveTotalHighScore(totalScore);
 
 			// Report Score
-			RankingUtility.ReportScore("YOUR_LEADERBOARD_ID", totalScore);
+			RankingUtility.ReportScore(AppConfig.HighScoreLeaderBoardID, totalScore);
 		}
 	}
 
@@ -220,7 +220,7 @@ public class ResultController : StatableMonoBehaviour {
 			}
 		}
 		// tags
-		message += " #１０００本ボウリング";
+		message += " " + AppConfig.TwitterHash;
 		string url = "http://apps.example/bowling";
 		// call
 		SocialConnector.Share(message, url);

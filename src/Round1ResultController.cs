@@ -239,7 +239,7 @@ public class Round1ResultController : StatableMonoBehaviour {
 				+"SCORE:"+stageScore;
 		}
 
-		text += " #１０００本ボウリング";
+		text += " " + AppConfig.TwitterHash;
 		SocialConnector.Share(
 			text,
 			"http://apps.studio.example/bowling");

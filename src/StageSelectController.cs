@@ -29,7 +29,7 @@ public class StageSelectController : StatableMonoBehaviour {
 	/// </summary>
 	public static void NeedFirstCursorAt(int stage) {
 		int num = stage;
-		if(num >= 40) {
+		if(num >= AppConfig.NumStage) {
 			//40ステージ以上は セレクトページを超えるからだめ。
 			num = 39;
 		}
@@ -55,7 +55,7 @@ public class StageSelectController : StatableMonoBehaviour {
 		int numOpenedButNotClearedStages = SaveDataManager.NumOpenedButNotClearedStages();
 		// Five more stages open only when at most five opened stages remain uncleared and the
 		// total stays within 40; the popup then announces it.
-		if(numOpenedButNotClearedStages <= 5 && (numOpenedStages+5) <= 40){
+		if(numOpenedButNotClearedStages <= 5 && (numOpenedStages+5) <= AppConfig.NumStage){
 			needShowDialog = true;
 			for(int i = numOpenedStages ; i < numOpenedStages+5 ; i++){
 				SaveDataManager.OpenStageWithScoreZero(i);

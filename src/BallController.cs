@@ -417,7 +417,7 @@ public class BallController : StatableMonoBehaviour {
         if (rb.velocity.y > 0) {
             Vector3 neoVelocity = rb.velocity;
 			//デフォルトは1.5だったが、0.1に設定してみた。
-            neoVelocity.y *= Mathf.Min(JumpJudgeHeightPolyhedron, neoVelocity.y * JumpJudgeHeightPolyhedron);
+            neoVelocity.y *= Mathf.Min(0.1f, neoVelocity.y * 0.1f);
             rb.velocity = neoVelocity;
         }
     }

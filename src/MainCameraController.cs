@@ -208,12 +208,12 @@ public class MainCameraController : StatableMonoBehaviour {
 	private void StartSetAddRate() {
 		// The tween end grows with how far the target rose since startTargetY; a rise of 0.5 gives
 		// an end rate of 1.5, so addY up to 0.3 and addZ up to 15 before the caps in
-		// FollowingBall. The duration reuses DiffFromBallY, 0.7 s.
+		// FollowingBall. The duration is 0.7 s.
 		float ty = target.transform.position.y - startTargetY ;
 		iTween.ValueTo( gameObject, iTween.Hash(
 				"from"		, 0.0f,
 				"to"		, 1.0f + ty,
-				"time"		, DiffFromBallY,
+				"time"		, 0.7f,
 			  	"easeType"	, iTween.EaseType.easeInOutSine,
 				"onupdate"	, "SetAddRate"))			;
 	}

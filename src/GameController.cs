@@ -1056,7 +1056,7 @@ public class GameController : StatableMonoBehaviour
 		// A stopped or fallen ball ends the throw only after 5.5 s; at 9.5 s it ends anyway.
 		bool isPossibleToSkipGame = StateTime > OneGameLimitTimeMin;
 		bool isOverLimitTime      = StateTime > OneGameLimitTimeMax;
-		bool isBallStopped         = ballManager.currentBallController.IsStopped();
+		bool isBallStopped        = ballManager.currentBallController.IsStopped();
 		
 		
 		if (isPossibleToSkipGame)
